@@ -118,7 +118,10 @@ namespace Elrivio.SQLite
             using (var conn = GetConnection())
             using (var tran = conn.BeginTransaction())
             {
-                conn.Execute(sql, list, tran);
+                foreach (var item in list)
+                {
+                    conn.Execute(sql, item, tran);
+                }
                 tran.Commit();
             }
         }
