@@ -17,7 +17,7 @@ namespace Elrivio.Comm
         /// </summary>
         /// <param name="requestUrl">请求url</param>
         /// <returns></returns>
-        public static HttpResponse HttpGet(string requestUrl, Dictionary<string, string> cookie)
+        public static HttpResponse HttpGet(string requestUrl, Dictionary<string, string> cookie = null, bool flag = false)
         {
             try
             {
@@ -26,7 +26,7 @@ namespace Elrivio.Comm
                 client.Headers.Add("ContentType", "application/json");
                 if (cookie != null && cookie.Count > 0)
                 {
-                    client.Headers.Add("Cookie", "Auth=" + cookie["Auth"] + ";");
+                    client.Headers.Add("Cookie", string.Join("", cookie.Select(c => c.Key + "=" + c.Value + ";")));
                 }
 
                 byte[] bytes = null;
@@ -67,7 +67,7 @@ namespace Elrivio.Comm
         /// <param name="requestUrl">请求地址</param>
         /// <param name="postData">参数（Key/Value形式） 若无参数 null</param>
         /// <returns></returns>
-        public static HttpResponse HttpPost(string requestUrl, Dictionary<string, string> postData, Dictionary<string, string> cookie)
+        public static HttpResponse HttpPost(string requestUrl, Dictionary<string, string> postData, Dictionary<string, string> cookie, string cookieRequest = "", bool flag = false)
         {
             try
             {
@@ -86,9 +86,9 @@ namespace Elrivio.Comm
                 client.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
                 client.Headers.Add("ContentLength", strPostData.Length.ToString());
 
-                if (cookie != null && cookie.Count > 0)
+                if ((cookie != null && cookie.Count > 0) || !string.IsNullOrEmpty(cookieRequest))
                 {
-                    client.Headers.Add("Cookie", "Auth=" + cookie["Auth"] + ";");
+                    client.Headers.Add("Cookie", (cookie == null ? "" : string.Join("", cookie.Select(c => c.Key + "=" + c.Value + ";"))) + cookieRequest);
                 }
 
                 Encoding encode = Encoding.GetEncoding("UTF-8");

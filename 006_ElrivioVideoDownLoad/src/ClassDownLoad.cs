@@ -43,8 +43,7 @@ namespace Elrivio.VideoDownLoad
         {
             DownLoadVideo = new DownLoadVideo();
             DownLoadVideo.initAccountInfo(videoUserId, secretkey, readToken);
-            // Only the bitrate and delete events are forwarded; the progress handler below is
-            // never attached.
+            DownLoadVideo.OnDownloadProgress += DownLoadVideo_OnDownloadProgress;
             DownLoadVideo.OnCurrentBitRate += DownLoadVideo_OnCurrentBitRate;
             DownLoadVideo.OnDeleteInfo += DownLoadVideo_OnDeleteInfo;
         }
@@ -219,7 +218,7 @@ namespace Elrivio.VideoDownLoad
             OnDeleteEventInfo(status, videoId, bitRate, msg);
         }
 
-        private void DownLoadVideo_OnDownloadProgress(string videoId, long receivedBytes, long totalBytes, DownLoadVideo obj)
+        private void DownLoadVideo_OnDownloadProgress(string videoId, long receivedBytes, long totalBytes)
         {
             // Only this handler checks for subscribers before raising its event.
             if (OnDownloadProgress != null)
