@@ -40,7 +40,7 @@ namespace Elrivio.Comm
         {
             try
             {
-                string tempPath = ConfigurationManager.AppSettings["dataPath"] + "\\" + userName + "\\";
+                string tempPath = ConfigurationManager.AppSettings["dataPath"] + Path.DirectorySeparatorChar + userName + Path.DirectorySeparatorChar;
                 FileInfo tmpFile = new System.IO.FileInfo(tempPath);
                 if (!System.IO.Directory.Exists(tmpFile.DirectoryName))
                 {

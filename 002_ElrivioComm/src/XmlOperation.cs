@@ -19,18 +19,18 @@ namespace Elrivio.Comm
             doc.LoadXml(xml);
             //加密xml内容
             doc.DocumentElement.InnerXml = DesSecurity.DesEncrypt(doc.DocumentElement.InnerXml, DESKEY);
-            string tempPath = ConfigurationManager.AppSettings["dataPath"] + "\\" + userName + "\\";
+            string tempPath = ConfigurationManager.AppSettings["dataPath"] + Path.DirectorySeparatorChar + userName + Path.DirectorySeparatorChar;
             var tmpFile = new FileInfo(tempPath);
             if (!Directory.Exists(tmpFile.DirectoryName))
             {
                 System.IO.Directory.CreateDirectory(tmpFile.DirectoryName);
             }
-            doc.Save(tempPath + "\\" + fileName + DesSecurity.DesEncrypt(userName, DESKEY) + ".xml");
+            doc.Save(tempPath + Path.DirectorySeparatorChar + fileName + DesSecurity.DesEncrypt(userName, DESKEY) + ".xml");
         }
 
         public static T GetEntity<T>(string UserName, string fileName)
         {
-            string xmlpath = ConfigurationManager.AppSettings["dataPath"] + "\\" + UserName + "\\" + fileName + DesSecurity.DesEncrypt(UserName, DESKEY)  +".xml";
+            string xmlpath = ConfigurationManager.AppSettings["dataPath"] + Path.DirectorySeparatorChar + UserName + Path.DirectorySeparatorChar + fileName + DesSecurity.DesEncrypt(UserName, DESKEY)  +".xml";
             FileInfo tmp = new System.IO.FileInfo(xmlpath);
             if (File.Exists(xmlpath))
             {
@@ -62,7 +62,7 @@ namespace Elrivio.Comm
         /// <returns></returns>
         public static T GetEntity<T>(string UserName, string fileName, int cacheDate)
         {
-            string xmlpath = ConfigurationManager.AppSettings["dataPath"] + "\\" + UserName + "\\" + fileName + DesSecurity.DesEncrypt(UserName, DESKEY)  + ".xml";
+            string xmlpath = ConfigurationManager.AppSettings["dataPath"] + Path.DirectorySeparatorChar + UserName + Path.DirectorySeparatorChar + fileName + DesSecurity.DesEncrypt(UserName, DESKEY)  + ".xml";
             FileInfo tmp = new System.IO.FileInfo(xmlpath);
             if (File.Exists(xmlpath))
             {
