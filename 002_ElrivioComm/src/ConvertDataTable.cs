@@ -22,7 +22,7 @@ namespace Elrivio.Comm
             try
             {
                 stream = new MemoryStream();
-                writer = new XmlTextWriter(stream, Encoding.UTF8);
+                writer = new XmlTextWriter(stream, new UTF8Encoding(false));
                 xmlDS.WriteXml(writer);
                 int count = (int)stream.Length;
                 byte[] arr = new byte[count];

@@ -1,7 +1,8 @@
 // Stand-in for the video vendor's offline download SDK (PolyvLocal.DownLoadVideo), which cannot be had
 // here. Only the members the two ClassDownLoad classes call. It downloads for real over HTTP from
-// <appSettings VideoDownloadUrl><videoId>/<bitRate> into <folder>/<videoId>_<bitRate>/<videoId>.mp4,
-// resuming a paused download with a Range request. As on Windows, '\' in the folder is a separator.
+// <VideoDownloadUrl of the program's config file><videoId>/<bitRate> into
+// <folder>/<videoId>_<bitRate>/<videoId>.mp4, resuming a paused download with a Range request.
+// As on Windows, '\' in the folder is a separator.
 using System;
 using System.Configuration;
 using System.IO;
@@ -55,7 +56,7 @@ namespace PolyvLocal
             {
                 Directory.CreateDirectory(dir);
                 long received = File.Exists(file) ? new FileInfo(file).Length : 0;
-                var request = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["VideoDownloadUrl"] + Uri.EscapeDataString(videoId) + "/" + bitRate);
+                var request = (HttpWebRequest)WebRequest.Create(VideoDownloadUrl() + Uri.EscapeDataString(videoId) + "/" + bitRate);
                 if (received > 0) request.AddRange(received);
                 HttpWebResponse response;
                 try
@@ -137,6 +138,16 @@ namespace PolyvLocal
             Directory.Delete(dir, true);
             OnDeleteInfo?.Invoke(true, videoId, bitRate, "删除成功");
             return 1;
+        }
+
+        /// <summary>
+        /// VideoDownloadUrl from the program's config file, read on each call (under Mono
+        /// ConfigurationManager.AppSettings keeps the values of its first read; RefreshSection does nothing)
+        /// </summary>
+        private static string VideoDownloadUrl()
+        {
+            var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+            return ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).AppSettings.Settings["VideoDownloadUrl"].Value;
         }
 
         private static bool IsValid(string videoId, int bitRate, string folder)
