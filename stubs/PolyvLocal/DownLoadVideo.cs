@@ -21,9 +21,9 @@ namespace PolyvLocal
         public event OnDeleteInfoHandler OnDeleteInfo;
 
         /// <summary>set by pauseDownload; the running downloadVideo stops and returns 1</summary>
-        public bool abort;
+        public volatile bool abort;
         /// <summary>set when deleteVideo removes the video being downloaded</summary>
-        public bool isDelete;
+        public volatile bool isDelete;
 
         private string userId, secretkey, readToken;
         private volatile string downloading;
