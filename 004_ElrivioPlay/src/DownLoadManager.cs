@@ -1,0 +1,4 @@
+namespace Elrivio.Play
+{
+    public class DownLoadManager { }
+}
