@@ -500,8 +500,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                     if (!DownLoadJoint.ContainsKey("name") && DownLoadJoint.ContainsKey("MyClassId") && DownLoadJoint.ContainsKey("TeacherId"))
                     {
                         Gload.DownLoadManage.IsSuspendXml = false;
-                        IClassListService serviceClass = new ClassListService();
-                        ClassDetailList MyClassDetailList = serviceClass.GetDetail(Gload.LoginUserName, Gload.UserInfo, DownLoadJoint["MyClassId"], "0", DownLoadJoint["TeacherId"]);
+                        IClassDetailService serviceClass = IocContainer.GetInstance().Resolve<IClassDetailService>();
+                        ClassDetailList MyClassDetailList = serviceClass.GetDetail(Gload.UserInfo, DownLoadJoint["MyClassId"], "0", DownLoadJoint["TeacherId"]);
                         ClassChapter myClassChapter = MyClassDetailList.myClassChapter.FirstOrDefault(x => x.ID == DownLoadJoint["ChapterID"]);
                         ClassDetail myClassDetail = MyClassDetailList.myClassChapter.FirstOrDefault(x => x.ID == DownLoadJoint["ChapterID"]).myClassDetail
                             .FirstOrDefault(x => x.dCourseId == DownLoadJoint["dCourseId"]);
@@ -968,8 +968,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                 }
                 string classId = DownLoadJoint["MyClassId"];
 
-                IClassListService serviceClass = new ClassListService();
-                ClassDetailList MyClassDetailList = serviceClass.GetDetail(Gload.LoginUserName, Gload.UserInfo, DownLoadJoint["MyClassId"], "0", DownLoadJoint["TeacherId"]);
+                IClassDetailService serviceClass = IocContainer.GetInstance().Resolve<IClassDetailService>();
+                ClassDetailList MyClassDetailList = serviceClass.GetDetail(Gload.UserInfo, DownLoadJoint["MyClassId"], "0", DownLoadJoint["TeacherId"]);
 
                 Gload.main.SetMainVisible(false);
                 VideoFrom videoFrom = new VideoFrom() { };

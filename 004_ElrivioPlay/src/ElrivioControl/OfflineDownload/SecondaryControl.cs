@@ -530,17 +530,17 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                 if (CommFunction.IsNetworkAvailable(ConfigurationManager.AppSettings["ApiAddress"]))
                 {
 
-                    IClassListService _classListServicer = new Service.Business.Impl.ClassListService();
+                    IClassDetailService _classListServicer = Service.API.IocContainer.GetInstance().Resolve<IClassDetailService>();
                     // The teacher id comes from the first chapter row, so ListChapter must not be
                     // empty here.
-                    ClassDetail = _classListServicer.GetDetail(Gload.LoginUserName, Gload.UserInfo, MyClassId, "0",this.ListChapter[0]["TeacherId"].ToString());
+                    ClassDetail = _classListServicer.GetDetail(Gload.UserInfo, MyClassId, "0",this.ListChapter[0]["TeacherId"].ToString());
 
                     if (ClassDetail != null)
                     {
                         // Lessons can be downloaded only after the agreement has been accepted.
-                        // IsDown is set on this copy of the details so the dialog is not shown
+                        // IsDown is set and stored for the class, so the dialog is not shown
                         // again for it.
-                        if (!ClassDetail.IsDown)//安安全协议
+                        if (ClassDetail.IsDown == 0)//安安全协议
                         {
                             SafeguardAgreement From = new SafeguardAgreement();
                             From.FatherFrom = Gload.main;
@@ -548,7 +548,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                             DialogResult DialogResult = From.ShowDialog(Gload.main);
                             if (DialogResult == DialogResult.OK)
                             {
-                                ClassDetail.IsDown = true;
+                                ClassDetail.IsDown = 1;
+                                Service.API.IocContainer.GetInstance().Resolve<IClassDetailService>().UpdateCourseDetail(ClassDetail);
                                 ShowVideoDownload();
                             }
                         }
