@@ -34,8 +34,11 @@ namespace Elrivio.Tests
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
+                RedirectStandardOutput = true,
                 WorkingDirectory = Path.GetDirectoryName(exe)
             });
+            process.OutputDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
             WaitUntilAnswering();
 
             var xmlPath = Path.Combine(dir, "ApiInteface.xml");
