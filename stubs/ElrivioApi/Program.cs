@@ -498,10 +498,14 @@ namespace ElrivioApi
                 double time, videoTime;
                 double.TryParse((string)log["time"], NumberStyles.Float, CultureInfo.InvariantCulture, out time);
                 double.TryParse((string)log["videoTime"], NumberStyles.Float, CultureInfo.InvariantCulture, out videoTime);
+                // the study time is the client's DateTime.ToString(); a record without a readable one counts from now
+                DateTime studyTime;
+                if (!DateTime.TryParse((string)log["StudyTime"], out studyTime) && !DateTime.TryParse((string)log["StudyTime"], CultureInfo.InvariantCulture, DateTimeStyles.None, out studyTime))
+                    studyTime = DateTime.Now;
                 studyRecords.Add(new JObject
                 {
                     ["Id"] = nextId++, ["UserId"] = user["UserId"], ["DcourseId"] = dCourseId, ["StudyTime"] = log["StudyTime"],
-                    ["time"] = (int)time, ["videoTime"] = (int)videoTime, ["AddDate"] = DateTime.Now
+                    ["time"] = (int)time, ["videoTime"] = (int)videoTime, ["AddDate"] = studyTime
                 });
                 saved++;
             }
