@@ -242,8 +242,8 @@ namespace Elrivio.Tests
             var sync = Get<IVideoPlayRecordApiService>();
             foreach (var lesson in new[] { "70001", "70002" })
             {
-                var now = DateTime.Now;
-                records.Save(new VideoPlayRecord { ParentClassid = "5001", MyClassId = "6001", TeacherId = "301", DCourseId = lesson, UserId = "1001", Position = lesson == "70002" ? "120" : "30", EndTime = new DateTime(2030, 12, 31), PlayDate = now, UpdateTime = now, StartPlayTime = now.AddMinutes(lesson == "70002" ? -1 : -3) });
+                var start = DateTime.Now.AddMinutes(lesson == "70002" ? -1 : -3);
+                records.Save(new VideoPlayRecord { ParentClassid = "5001", MyClassId = "6001", TeacherId = "301", DCourseId = lesson, UserId = "1001", Position = lesson == "70002" ? "120" : "30", EndTime = new DateTime(2030, 12, 31), PlayDate = start.AddSeconds(50), UpdateTime = start, StartPlayTime = start });
             }
             Assert.True(sync.SynNewsSytudytime());
             Assert.Equal(new[] { "70002" }, records.GetByIsSynchroList("1001").Select(r => r.DCourseId));
