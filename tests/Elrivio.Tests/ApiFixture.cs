@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Xml;
 using Xunit;
@@ -23,6 +24,13 @@ namespace Elrivio.Tests
 
         public ApiFixture()
         {
+            // Under Mono the test domain's base directory (set by xunit) has no trailing separator, where
+            // .NET's has one; the program reads BaseDirectory + "ApiInteface.xml", so give it the separator.
+            if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith("/"))
+            {
+                var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
+                setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory + "/";
+            }
             var dir = AppDomain.CurrentDomain.BaseDirectory;
             var exe = Path.GetFullPath(Path.Combine(dir, "../../../../../stubs/ElrivioApi/bin/Debug/net48/ElrivioApi.exe"));
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -59,6 +67,12 @@ namespace Elrivio.Tests
             config.AppSettings.Settings.Add("VideoDownloadUrl", BaseUrl + "video/");
             config.Save(ConfigurationSaveMode.Modified);
             ConfigurationManager.RefreshSection("appSettings");
+            if (ConfigurationManager.AppSettings["VideoDownloadUrl"] != BaseUrl + "video/")
+            {
+                // Mono's RefreshSection keeps the configuration read first; drop it so the saved file is read again.
+                var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                system.GetType().GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(system, null);
+            }
         }
 
         private void WaitUntilAnswering()

@@ -11,7 +11,6 @@ using Elrivio.Entity;
 using Elrivio.Service.API;
 using Elrivio.Service.Business;
 using Elrivio.SQLite;
-using Elrivio.VideoDownLoad;
 using Xunit;
 
 namespace Elrivio.Tests
@@ -281,7 +280,7 @@ namespace Elrivio.Tests
         public void VideoDownload_ProgressCompletionPauseDelete()
         {
             string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "apitest-video");
-            var download = new ClassDownLoad("elrivio", "elrivio-secret", "elrivio-token");
+            var download = new Elrivio.VideoDownLoad.ClassDownLoad("elrivio", "elrivio-secret", "elrivio-token");
             var progress = new List<long>();
             string completed = null, paused = null, error = null;
             bool? deleted = null;

@@ -83,7 +83,6 @@ namespace Elrivio.Service.API.Impl
                             }
 
                         }
-                        bl = false;
 
 
                     }
@@ -153,7 +152,6 @@ namespace Elrivio.Service.API.Impl
                             }
 
                         }
-                        bl = false;
                     }
                 }
                 return bl;
@@ -305,7 +303,6 @@ namespace Elrivio.Service.API.Impl
                             }
 
                         }
-                        bl = false;
                     }
                 }
                 return bl;

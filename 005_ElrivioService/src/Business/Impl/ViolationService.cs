@@ -51,7 +51,7 @@ namespace Elrivio.Service.Business.Impl
                 if (CommFunction.IsNetworkAvailable(""))
                 {
                     //如果联网就上传
-                    ViolationApiService.UploadViolationUser(list);
+                    ViolationApiService.UploadViolationUser(GetViolationUser(1));
                 }
 
             }
