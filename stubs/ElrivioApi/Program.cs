@@ -371,7 +371,7 @@ namespace ElrivioApi
                 ["CourseId"] = course["CourseId"], ["MultiVersion"] = course["editions"].Count() > 1 ? "1" : "0", ["Explain"] = course["Explain"],
                 ["StudyUrl"] = "", ["Coverpic"] = bought["Coverpic"], ["IsBuy"] = "1", ["YearTh"] = course["Yearth"],
                 ["TeacherId"] = edition["TeacherId"], ["TeacherName"] = Teacher((string)edition["TeacherId"])["TeacherName"],
-                ["IsDown"] = Expired(bought) ? 0 : (int)course["IsDown"], ["CourseNum"] = lessonCount.ToString(), ["MyClassChapter"] = new JArray(chapters)
+                ["IsDown"] = Expired(bought) ? 0 : agreements.ContainsKey(user["UserId"] + "|" + bought["MyClassId"]) ? 1 : (int)course["IsDown"], ["CourseNum"] = lessonCount.ToString(), ["MyClassChapter"] = new JArray(chapters)
             }, "成功");
         }
 
@@ -434,10 +434,10 @@ namespace ElrivioApi
         static object AddProtoco(JObject user, Dictionary<string, string> form)
         {
             string myClassId = Get(form, "MyClassId"), trueName = Get(form, "TrueName"), tel = Get(form, "Tel");
-            var bought = Bought(user).FirstOrDefault(c => (string)c["MyClassId"] == myClassId);
+            var bought = BoughtClassOf(user, myClassId ?? "");
             if (bought == null) return Fail("10003", "未购买该课程");
             if (string.IsNullOrEmpty(trueName) || string.IsNullOrEmpty(tel)) return Fail("10004", "请填写姓名和电话");
-            agreements[user["UserId"] + "|" + myClassId] = new JObject
+            agreements[user["UserId"] + "|" + bought["MyClassId"]] = new JObject
             {
                 ["stateTf"] = "1", ["trueName"] = trueName, ["userName"] = user["UserName"], ["tel"] = tel, ["myClassName"] = bought["MyClassName"],
                 ["myClassId"] = myClassId, ["codeId"] = Get(form, "CodeId") ?? "", ["bank"] = ""
@@ -447,10 +447,10 @@ namespace ElrivioApi
 
         static object GetProtoco(JObject user, string myClassId)
         {
-            var bought = Bought(user).FirstOrDefault(c => (string)c["MyClassId"] == myClassId);
+            var bought = BoughtClassOf(user, myClassId ?? "");
             if (bought == null) return Fail("10003", "未购买该课程");
             JObject agreement;
-            if (agreements.TryGetValue(user["UserId"] + "|" + myClassId, out agreement)) return Envelope(agreement, "已签署");
+            if (agreements.TryGetValue(user["UserId"] + "|" + bought["MyClassId"], out agreement)) return Envelope(agreement, "已签署");
             return Envelope(new JObject
             {
                 ["stateTf"] = "0", ["trueName"] = "", ["userName"] = user["UserName"], ["tel"] = user["Mobile"], ["myClassName"] = bought["MyClassName"],
@@ -469,7 +469,8 @@ namespace ElrivioApi
         static void PlayProtocoContent(HttpListenerContext ctx)
         {
             JObject bought;
-            lock (sync) bought = Class(ctx.Request.QueryString["myclassid"] ?? "");
+            string id = ctx.Request.QueryString["myclassid"] ?? "";
+            lock (sync) bought = Class(id) ?? data["classes"].Cast<JObject>().FirstOrDefault(c => c["contents"].Any(k => (string)k == id));
             if (bought == null) { Send(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("not found")); return; }
             string html = "<html><head><meta charset=\"utf-8\"><title>视频授课确认书</title></head><body><h3>" + System.Security.SecurityElement.Escape((string)bought["MyClassName"])
                 + "</h3><p>有效期至：" + bought["EndDateTime"] + "</p><pre>" + System.Security.SecurityElement.Escape((string)data["agreement"]) + "</pre></body></html>";
@@ -591,13 +592,15 @@ namespace ElrivioApi
             ctx.Response.ContentLength64 = length - from;
             uint seed = 2166136261;
             foreach (char c in rest) seed = (seed ^ c) * 16777619;
-            var buffer = new byte[65536];
+            var buffer = new byte[16384];
             for (long pos = from; pos < length;)
             {
                 int n = (int)Math.Min(buffer.Length, length - pos);
                 for (int i = 0; i < n; i++) buffer[i] = VideoByte(seed, pos + i);
                 ctx.Response.OutputStream.Write(buffer, 0, n);
                 pos += n;
+                // as slow as a real network, so a download shows its progress and can be paused
+                if ((long)data["videoBytesPerSecond"] > 0) Thread.Sleep((int)(n * 1000L / (long)data["videoBytesPerSecond"]));
             }
             ctx.Response.Close();
         }
