@@ -177,7 +177,8 @@ namespace Elrivio.Play
         {
             lock (queue)
             {
-                return (current != null && current.VideoID == outerVideoId) || queue.Any(x => x.VideoID == outerVideoId);
+                // 已要求暂停的视频不再算作下载中（下载线程稍后才停下）
+                return (current != null && current.VideoID == outerVideoId && !pauseCurrent) || queue.Any(x => x.VideoID == outerVideoId);
             }
         }
 

@@ -64,11 +64,11 @@ namespace Elrivio.Play.Frm
         }
 
         /// <summary>
-        /// 班级ID
+        /// 班级ID：下载记录按取班级详细信息时用的ID（ClassDetail.Id）记，离线时按它从本地取回详细信息
         /// </summary>
         private string MyClassId
         {
-            get { return string.IsNullOrEmpty(ClassDetail.MyClassId) ? ClassDetail.Id : ClassDetail.MyClassId; }
+            get { return ClassDetail.Id; }
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace Elrivio.Play.Frm
                 }
                 ICourseApiService courseApiService = IocContainer.GetInstance().Resolve<ICourseApiService>();
                 string msg = string.Empty;
-                if (!courseApiService.Isdown(MyClassId, Gload.UserInfo, ref msg))
+                if (!courseApiService.Isdown(ClassDetail.MyClassId, Gload.UserInfo, ref msg))
                 {
                     Msg = msg;
                     this.DialogResult = DialogResult.Cancel;
@@ -227,7 +227,7 @@ namespace Elrivio.Play.Frm
                 XmlHelper xmlHelper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
                 foreach (LessonNode lesson in lessons)
                 {
-                    if (!courseApiService.Downlog(MyClassId, lesson.Detail.dCourseId, Gload.UserInfo))
+                    if (!courseApiService.Downlog(ClassDetail.MyClassId, lesson.Detail.dCourseId, Gload.UserInfo))
                     {
                         logger.Info("下载登记失败" + lesson.Detail.dCourseId);
                         continue;
