@@ -90,8 +90,20 @@ namespace Elrivio.Play
                     thread.IsBackground = true;
                     thread.Start();
                 };
-                mask.ShowDialog(owner);
-                mask.Dispose();
+                Action show = () =>
+                {
+                    mask.ShowDialog(owner);
+                    mask.Dispose();
+                };
+                // 遮罩在 owner 的消息循环中稍后显示：调用者（如页面的 Load）先返回，work 中的 Invode 才会回到界面线程
+                if (owner != null && owner.IsHandleCreated)
+                {
+                    owner.BeginInvoke(show);
+                }
+                else
+                {
+                    show();
+                }
             }
             catch (Exception ex)
             {

@@ -64,6 +64,11 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         /// </summary>
         private Int32 JointHeight = 0;
 
+        /// <summary>
+        /// 是否展开（不用 panelControl.Height 判断：Mono 下收起的面板高度可能不为0）
+        /// </summary>
+        private bool opened = false;
+
         public ChapterControl()
         {
             InitializeComponent();
@@ -79,6 +84,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                 LoadJoint();
                 pboxArrow.BackgroundImage = Play.Properties.Resources.video_list_ico_down;
                 panelControl.Height = JointHeight;
+                opened = true;
                 return JointHeight;
             }
             catch (Exception ex)
@@ -114,6 +120,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                 panelJoint.Height = height;
                 JointHeight = height + panelupper.Height + panellower.Height;
                 panelControl.Height = 0;
+                opened = false;
                 pboxArrow.BackgroundImage = Play.Properties.Resources.video_list_ico_up;
             }
             catch (Exception ex)
@@ -138,12 +145,12 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             try
             {
                 pboxArrow.BackgroundImage = Play.Properties.Resources.video_list_ico_up;
-                if (panelControl.Height > 0)
+                if (opened)
                 {
-                    Int32 height = panelControl.Height;
+                    opened = false;
                     panelControl.Height = 0;
-                    this.Height -= height;
-                    return height;
+                    this.Height -= JointHeight;
+                    return JointHeight;
                 }
                 return 0;
             }
@@ -190,7 +197,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                     // 最后一个课时删了，整个章节都收回
                     height = this.Height;
                 }
-                else if (panelControl.Height > 0)
+                else if (opened)
                 {
                     panelControl.Height -= joint.Height;
                     this.Height -= joint.Height;
@@ -214,8 +221,9 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         {
             try
             {
-                if (panelControl.Height == 0)
+                if (!opened)
                 {
+                    opened = true;
                     pboxArrow.BackgroundImage = Play.Properties.Resources.video_list_ico_down;
                     panelControl.Height = JointHeight;
                     this.Height += JointHeight;

@@ -77,10 +77,9 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             row.Name = "course_" + first["MyClassId"];
             row.Tag = items;
             row.Dock = DockStyle.Top;
-            row.Height = 50;
+            row.Size = new Size(panelCourse.Width, 50);
             row.Cursor = Cursors.Hand;
             row.BackColor = Color.FromArgb(44, 45, 48);
-            row.Padding = new Padding(0, 0, 0, 10);
 
             Label lblName = new Label();
             lblName.AutoSize = true;
@@ -94,7 +93,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             lblCount.Font = new Font("微软雅黑", 14F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(134)));
             lblCount.ForeColor = Color.FromArgb(160, 160, 160);
             lblCount.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            lblCount.Location = new Point(panelCourse.Width - 150, 10);
+            lblCount.Location = new Point(row.Width - 150, 10);
             lblCount.Text = "已下载" + items.Count + "课时";
 
             EventHandler click = (sender, e) => ShowSecondary(items);
