@@ -36,6 +36,12 @@ namespace Elrivio.Play
                 AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
+                // 有新版本时启动更新程序，本程序退出
+                if (AutoUpdater())
+                {
+                    System.Diagnostics.Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Elrivio.AutoUpdater.exe"), System.Diagnostics.Process.GetCurrentProcess().ProcessName);
+                    return;
+                }
                 #region 启动下载服务
                 Gload.Start();
                 #endregion
