@@ -65,7 +65,7 @@ namespace Elrivio.Entity
         /// <summary>
         /// 章节下面的课程列表
         /// </summary>
-        public List<ClassDetail> MyClassDetail;
+        public List<ClassDetail> myClassDetail;
 
         /// <summary>
         /// DateTime is non-nullable, so an unset value is stored as DateTime.MinValue.

@@ -57,7 +57,7 @@ namespace Elrivio.Entity
         /// Chapter tree is not persisted; callers attach it after loading.
         /// </summary>
         [NotMapped]
-        public List<ClassChapter> MyClassChapter { get; set; }
+        public List<ClassChapter> myClassChapter { get; set; }
 
         /// <summary>
         /// UpdateTime

@@ -198,13 +198,13 @@ namespace Elrivio.Tests
 
             var model = service.GetDetail(userInfo, id, "0", "0");
             Assert.Equal("王老师", model.TeacherName);
-            var chapter = Assert.Single(model.MyClassChapter);
+            var chapter = Assert.Single(model.myClassChapter);
             Assert.Equal("第一章", chapter.ChapterName);
-            Assert.Equal(new[] { "1", "2", "10" }, chapter.MyClassDetail.Select(x => x.orders));
+            Assert.Equal(new[] { "1", "2", "10" }, chapter.myClassDetail.Select(x => x.orders));
 
             var other = service.GetDetail(userInfo, "x", id, "t2");
             Assert.Equal("李版", other.MyClassName);
-            Assert.Equal("李一章", Assert.Single(other.MyClassChapter).ChapterName);
+            Assert.Equal("李一章", Assert.Single(other.myClassChapter).ChapterName);
         }
 
         [Fact]

@@ -230,9 +230,9 @@ namespace Elrivio.Service.API.Impl
                         ClassDetailList detailList = classResult.list;
                         var classId = myclassid != "0" ? myclassid : id;
                         detailList.Id = classId;
-                        if (detailList != null && detailList.MyClassChapter != null && detailList.MyClassChapter.Count > 0)
+                        if (detailList != null && detailList.myClassChapter != null && detailList.myClassChapter.Count > 0)
                         {
-                            detailList.MyClassChapter = detailList.MyClassChapter.Select(item =>
+                            detailList.myClassChapter = detailList.myClassChapter.Select(item =>
                              {
                                  var chapter = new ClassChapter();
                                  chapter.ChapterID = detailList.Id + detailList.YearTh + item.ID + item.Order;
@@ -240,7 +240,7 @@ namespace Elrivio.Service.API.Impl
                                  chapter.TeacherId = detailList.TeacherId;
                                  chapter.MyClassId = detailList.Id;
                                  chapter.ChapterName = item.ChapterName;
-                                 chapter.MyClassDetail = item.MyClassDetail.Select(classDetail =>
+                                 chapter.myClassDetail = item.myClassDetail.Select(classDetail =>
                                  {
                                      var detail = new ClassDetail();
                                      detail.ClassDetailId = detailList.Id + detailList.YearTh + item.ID + item.Order + classDetail.dCourseId;
@@ -320,12 +320,12 @@ namespace Elrivio.Service.API.Impl
                     logger.Error(le);
                 }
                 //这里检查是否有值
-                if (detailList != null && detailList.MyClassChapter != null && detailList.MyClassChapter.Count > 0)
+                if (detailList != null && detailList.myClassChapter != null && detailList.myClassChapter.Count > 0)
                 {
                     try
                     {
                         context.ExecuteNonQuery($"delete from ClassChapter where UserId='{EscapeSql(detailList.UserId)}' and myclassid='{EscapeSql(detailList.MyClassId)}'");
-                        context.SqlBulkCopyByDatatable("ClassChapter", detailList.MyClassChapter);
+                        context.SqlBulkCopyByDatatable("ClassChapter", detailList.myClassChapter);
                     }
                     catch (Exception re)
                     {
@@ -334,7 +334,7 @@ namespace Elrivio.Service.API.Impl
 
                     try
                     {
-                        var chapterDetaillist = detailList.MyClassChapter.SelectMany(item => item.MyClassDetail, (item, itemDetail) => itemDetail).ToList();
+                        var chapterDetaillist = detailList.myClassChapter.SelectMany(item => item.myClassDetail, (item, itemDetail) => itemDetail).ToList();
                         context.ExecuteNonQuery($"delete from ClassDetail where UserId='{EscapeSql(detailList.UserId)}' and myclassid='{EscapeSql(detailList.MyClassId)}'");
                         context.SqlBulkCopyByDatatable("ClassDetail", chapterDetaillist);
                     }

@@ -73,12 +73,12 @@ namespace Elrivio.Service.Business.Impl
                 if (model != null)
                 {
                     sql = "select * from ClassChapter where myClassId='" + SqlValue.Escape(myClassId) + "' and teacherId='" + SqlValue.Escape(model.TeacherId) + "'";
-                    model.MyClassChapter = ctx.GetList<ClassChapter>(sql);
+                    model.myClassChapter = ctx.GetList<ClassChapter>(sql);
                     sql = "select * from ClassDetail where myClassId='" + SqlValue.Escape(myClassId) + "' and teacherId='" + SqlValue.Escape(model.TeacherId) + "'";
                     var myClassDetailList = ctx.GetList<ClassDetail>(sql);
-                    model.MyClassChapter.ForEach(x =>
+                    model.myClassChapter.ForEach(x =>
                     {
-                        x.MyClassDetail = myClassDetailList.Where(k => k.ChapterID == x.ChapterID).OrderBy(k => Convert.ToInt32(k.orders)).ToList();
+                        x.myClassDetail = myClassDetailList.Where(k => k.ChapterID == x.ChapterID).OrderBy(k => Convert.ToInt32(k.orders)).ToList();
                     });
                 }
                 return model;
