@@ -1,5 +1,6 @@
 using log4net;
 using PolyvPlayerSDK;
+using MediaElement = PolyvPlayerSDK.MediaElement;
 using System;
 using System.Net.NetworkInformation;
 using System.Threading.Tasks;
