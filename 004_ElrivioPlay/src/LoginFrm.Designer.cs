@@ -52,6 +52,7 @@ namespace Elrivio.Play
             // 
             this.txtPassword.Font = new System.Drawing.Font("微软雅黑", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(134)));
             this.txtPassword.Location = new System.Drawing.Point(40, 125);
+            this.txtPassword.AutoSize = false;
             this.txtPassword.Multiline = false;
             this.txtPassword.Name = "txtPassword";
             this.txtPassword.PasswordChar = '*';

@@ -28,6 +28,11 @@ namespace Elrivio.Play.ElrivioControl.MyClass
         public ClassInfo ClassInfo { get; set; }
 
         /// <summary>
+        /// 班级下的科目
+        /// </summary>
+        public ScomtentClassInfo ScomtentClassInfo { get; set; }
+
+        /// <summary>
         /// 班级详细列表（章节、课节）
         /// </summary>
         public ClassDetailList ClassDetailList { get; private set; }
@@ -39,8 +44,8 @@ namespace Elrivio.Play.ElrivioControl.MyClass
         {
             try
             {
-                lblClassName.Text = ClassInfo.MyClassName;
-                ClassDetailList = IocContainer.GetInstance().Resolve<IClassDetailService>().GetDetail(Gload.UserInfo, ClassInfo.MyClassId, "0", "0");
+                lblClassName.Text = ClassInfo.MyClassName + " - " + ScomtentClassInfo.MyClassName;
+                ClassDetailList = IocContainer.GetInstance().Resolve<IClassDetailService>().GetDetail(Gload.UserInfo, ScomtentClassInfo.MyClassId, "0", "0");
                 panelChapter.Controls.Clear();
                 panelChapter.Height = 0;
                 if (ClassDetailList == null || ClassDetailList.myClassChapter == null)
@@ -50,7 +55,7 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                 }
                 // 做过下载的课程
                 XmlHelper xmlHelper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
-                List<Dictionary<string, string>> downloadList = xmlHelper.GetNodes("/VideoDownload/Item[@MyClassId='" + ClassInfo.MyClassId + "']");
+                List<Dictionary<string, string>> downloadList = xmlHelper.GetNodes("/VideoDownload/Item[@MyClassId='" + ScomtentClassInfo.MyClassId + "']");
                 List<CourseChapterControl> chapters = new List<CourseChapterControl>();
                 for (int i = 0; i < ClassDetailList.myClassChapter.Count; i++)
                 {
@@ -73,11 +78,10 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                 int height = 0;
                 foreach (CourseChapterControl chapter in chapters)
                 {
-                    int jointHeight = chapter.LoadCourseJoint();
-                    // 第一个章节打开
+                    // 第一个章节打开，其它章节在点击时加载
                     if (chapter.ChapterIndex == 1)
                     {
-                        chapter.Height += jointHeight;
+                        chapter.Height += chapter.LoadCourseJoint();
                     }
                     height += chapter.Height;
                 }

@@ -65,17 +65,34 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                         {
                             Label lblClass = new Label();
                             lblClass.AutoSize = true;
-                            lblClass.Cursor = Cursors.Hand;
-                            lblClass.Font = new Font("微软雅黑", 10F);
-                            lblClass.ForeColor = Color.FromArgb(160, 160, 160);
+                            lblClass.Font = new Font("微软雅黑", 10F, FontStyle.Bold);
+                            lblClass.ForeColor = Color.FromArgb(254, 254, 254);
                             lblClass.Location = new Point(40, y);
                             lblClass.Text = classInfo.MyClassName + "    有效期至：" + classInfo.EndDateTime;
-                            lblClass.Tag = classInfo;
-                            lblClass.Click += lblClass_Click;
-                            lblClass.MouseEnter += (s, e) => ((Label)s).ForeColor = Color.FromArgb(254, 254, 254);
-                            lblClass.MouseLeave += (s, e) => ((Label)s).ForeColor = Color.FromArgb(160, 160, 160);
                             panelList.Controls.Add(lblClass);
-                            y += 32;
+                            y += 30;
+                            // 班级下的科目，选择科目打开其章节
+                            List<ScomtentClassInfo> contents = IocContainer.GetInstance().Resolve<IScomtentClassService>().GetClasScomtent(Gload.UserInfo, classInfo.MyClassId);
+                            if (contents == null)
+                            {
+                                continue;
+                            }
+                            foreach (ScomtentClassInfo content in contents)
+                            {
+                                Label lblContent = new Label();
+                                lblContent.AutoSize = true;
+                                lblContent.Cursor = Cursors.Hand;
+                                lblContent.Font = new Font("微软雅黑", 10F);
+                                lblContent.ForeColor = Color.FromArgb(160, 160, 160);
+                                lblContent.Location = new Point(60, y);
+                                lblContent.Text = content.MyClassName + "    " + content.TeacherName + "    共" + content.CourseNum + "讲";
+                                lblContent.Tag = new object[] { classInfo, content };
+                                lblContent.Click += lblContent_Click;
+                                lblContent.MouseEnter += (s, e) => ((Label)s).ForeColor = Color.FromArgb(254, 254, 254);
+                                lblContent.MouseLeave += (s, e) => ((Label)s).ForeColor = Color.FromArgb(160, 160, 160);
+                                panelList.Controls.Add(lblContent);
+                                y += 28;
+                            }
                         }
                         y += 10;
                     }
@@ -91,16 +108,17 @@ namespace Elrivio.Play.ElrivioControl.MyClass
         }
 
         /// <summary>
-        /// 选择班级：打开其章节
+        /// 选择科目：打开其章节
         /// </summary>
-        private void lblClass_Click(object sender, EventArgs e)
+        private void lblContent_Click(object sender, EventArgs e)
         {
             try
             {
-                ClassInfo classInfo = (ClassInfo)((Control)sender).Tag;
+                object[] tag = (object[])((Control)sender).Tag;
                 CourseDetailControl courseDetail = new CourseDetailControl();
                 courseDetail.Name = "CourseDetailControl";
-                courseDetail.ClassInfo = classInfo;
+                courseDetail.ClassInfo = (ClassInfo)tag[0];
+                courseDetail.ScomtentClassInfo = (ScomtentClassInfo)tag[1];
                 Gload.UserControlJumpHandle(courseDetail);
                 courseDetail.LoadChapter();
             }
