@@ -150,8 +150,8 @@ namespace Elrivio.Tests
             foreach (var d in new[] { fetched, local })
             {
                 Assert.Equal("301", d.TeacherId);
-                Assert.Equal(new[] { "第一章 会计概述", "第二章 资产" }, d.MyClassChapter.Select(c => c.ChapterName));
-                Assert.Equal(new[] { "70003", "70004" }, d.MyClassChapter[1].MyClassDetail.Select(l => l.dCourseId));
+                Assert.Equal(new[] { "第一章 会计概述", "第二章 资产" }, d.myClassChapter.Select(c => c.ChapterName));
+                Assert.Equal(new[] { "70003", "70004" }, d.myClassChapter[1].myClassDetail.Select(l => l.dCourseId));
             }
             Assert.Null(detail.GetDetail(user, "5001", "6099", "0"));
         }
