@@ -17,19 +17,18 @@ namespace Elrivio.Play.Frm
 
         private void InitializeComponent()
         {
-            this.elementHost = new System.Windows.Forms.Integration.ElementHost();
-            this.wpfVideoControl = new Elrivio.Play.ElrivioControl.MyClass.WpfVideoControl();
+            this.panelVideo = new System.Windows.Forms.Panel();
             this.panelMenu = new System.Windows.Forms.Panel();
             this.SuspendLayout();
             // 
-            // elementHost
+            // panelVideo
             // 
-            this.elementHost.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.elementHost.Location = new System.Drawing.Point(0, 0);
-            this.elementHost.Name = "elementHost";
-            this.elementHost.Size = new System.Drawing.Size(800, 560);
-            this.elementHost.TabIndex = 0;
-            this.elementHost.Child = this.wpfVideoControl;
+            this.panelVideo.BackColor = System.Drawing.Color.Black;
+            this.panelVideo.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panelVideo.Location = new System.Drawing.Point(0, 0);
+            this.panelVideo.Name = "panelVideo";
+            this.panelVideo.Size = new System.Drawing.Size(800, 560);
+            this.panelVideo.TabIndex = 0;
             // 
             // panelMenu
             // 
@@ -46,7 +45,7 @@ namespace Elrivio.Play.Frm
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.Black;
             this.ClientSize = new System.Drawing.Size(1100, 560);
-            this.Controls.Add(this.elementHost);
+            this.Controls.Add(this.panelVideo);
             this.Controls.Add(this.panelMenu);
             this.Name = "VideoFrom";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
@@ -60,8 +59,7 @@ namespace Elrivio.Play.Frm
 
         #endregion
 
-        private System.Windows.Forms.Integration.ElementHost elementHost;
-        private Elrivio.Play.ElrivioControl.MyClass.WpfVideoControl wpfVideoControl;
+        private System.Windows.Forms.Panel panelVideo;
         private System.Windows.Forms.Panel panelMenu;
     }
 }

@@ -23,12 +23,27 @@ namespace Elrivio.Play.Frm
         /// </summary>
         private DateTime startPlayTime;
 
+        /// <summary>
+        /// WPF播放控件及其宿主。WPF类型的字段放在这个类里，窗体类本身不含WPF类型的字段
+        /// </summary>
+        private class VideoHost
+        {
+            public System.Windows.Forms.Integration.ElementHost elementHost = new System.Windows.Forms.Integration.ElementHost();
+            public ElrivioControl.MyClass.WpfVideoControl wpfVideoControl = new ElrivioControl.MyClass.WpfVideoControl();
+        }
+
+        private VideoHost videoHost;
+
         public VideoFrom()
         {
             InitializeComponent();
+            videoHost = new VideoHost();
+            videoHost.elementHost.Dock = DockStyle.Fill;
+            videoHost.elementHost.Child = videoHost.wpfVideoControl;
+            panelVideo.Controls.Add(videoHost.elementHost);
             Gload.videoFrom = this;
             Gload.VideoPlayEventHandle = VideoPlay;
-            this.wpfVideoControl.PlayEndEvent += WpfVideoControl_PlayEndEvent;
+            videoHost.wpfVideoControl.PlayEndEvent += WpfVideoControl_PlayEndEvent;
         }
 
         #region 属性
@@ -160,7 +175,7 @@ namespace Elrivio.Play.Frm
                 }
             }
             this.startPlayTime = DateTime.Now;
-            wpfVideoControl.LoadVideo(classDetail.outerVideoId, BitRate, PlayType, position, videoFilePath, 1);
+            videoHost.wpfVideoControl.LoadVideo(classDetail.outerVideoId, BitRate, PlayType, position, videoFilePath, 1);
             SavePlayRecord(position);
         }
 
@@ -171,7 +186,7 @@ namespace Elrivio.Play.Frm
         {
             try
             {
-                return wpfVideoControl.Media.Position.TotalSeconds;
+                return videoHost.wpfVideoControl.Media.Position.TotalSeconds;
             }
             catch (Exception ex)
             {
@@ -296,7 +311,7 @@ namespace Elrivio.Play.Frm
                 {
                     SavePlayRecord(GetPosition());
                 }
-                wpfVideoControl.Close();
+                videoHost.wpfVideoControl.Close();
             }
             catch (Exception ex)
             {
