@@ -169,6 +169,9 @@ namespace Elrivio.Play
         {
             try
             {
+                ElrivioControl.OfflineDownload.OfflineCourseControl offlineCourse = new ElrivioControl.OfflineDownload.OfflineCourseControl();
+                offlineCourse.Name = "OfflineCourseControl";
+                Gload.UserControlJumpHandle(offlineCourse);
             }
             catch (Exception ex)
             {

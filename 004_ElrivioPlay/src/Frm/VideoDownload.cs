@@ -99,13 +99,13 @@ namespace Elrivio.Play.Frm
 
                 tvLesson.BeginUpdate();
                 tvLesson.Nodes.Clear();
-                List<ClassChapter> chapters = ClassDetail.MyClassChapter ?? new List<ClassChapter>();
+                List<ClassChapter> chapters = ClassDetail.myClassChapter ?? new List<ClassChapter>();
                 for (int i = 0; i < chapters.Count; i++)
                 {
                     TreeNode chapterNode = new TreeNode(chapters[i].ChapterName);
                     // 课时序号只数有视频的课时，与章节页一致
                     int jointIndex = 1;
-                    foreach (ClassDetail detail in chapters[i].MyClassDetail ?? new List<ClassDetail>())
+                    foreach (ClassDetail detail in chapters[i].myClassDetail ?? new List<ClassDetail>())
                     {
                         if (string.IsNullOrEmpty(detail.outerVideoId))
                         {

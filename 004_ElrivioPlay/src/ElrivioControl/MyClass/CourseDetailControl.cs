@@ -132,6 +132,36 @@ namespace Elrivio.Play.ElrivioControl.MyClass
         {
             try
             {
+                if (ClassDetailList == null)
+                {
+                    return;
+                }
+                // 第一次下载先同意视频授课确认书，同意后记下，不再询问
+                if (ClassDetailList.IsDown == 0)
+                {
+                    Frm.SafeguardAgreement agreement = new Frm.SafeguardAgreement();
+                    agreement.FatherFrom = Gload.main;
+                    agreement.MyclassId = ClassDetailList.MyClassId;
+                    if (agreement.ShowDialog(Gload.main) != DialogResult.OK)
+                    {
+                        return;
+                    }
+                    ClassDetailList.IsDown = 1;
+                    IocContainer.GetInstance().Resolve<IClassDetailService>().UpdateCourseDetail(ClassDetailList);
+                }
+                Frm.VideoDownload download = new Frm.VideoDownload();
+                download.ClassDetail = ClassDetailList;
+                download.ShowInTaskbar = false;
+                download.Year = ClassDetailList.YearTh;
+                download.FatherFrom = Gload.main;
+                download.EndTime = ClassInfo.EndDateTime;
+                if (download.ShowDialog(Gload.main) != DialogResult.OK && !string.IsNullOrEmpty(download.Msg))
+                {
+                    Frm.MessageBoxFrom frm = new Frm.MessageBoxFrom();
+                    frm.FatherFrom = Gload.main;
+                    frm.Msg = download.Msg;
+                    frm.ShowDialog(Gload.main);
+                }
             }
             catch (Exception ex)
             {
