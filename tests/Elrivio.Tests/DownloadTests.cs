@@ -20,7 +20,7 @@ namespace Elrivio.Tests
 {
     /// <summary>Offline downloads: the download manager against the API stand-in, the download dialogs, the chapter rows.</summary>
     [Collection("api")]
-    public class DownloadTests
+    public class DownloadTests : IDisposable
     {
         const string A = "a7e1c0d2f370001_e", B = "a7e1c0d2f370002_e", C = "a7e1c0d2f370003_e";
         readonly string folder = Path.Combine(Path.GetTempPath(), "dltest_" + Guid.NewGuid().ToString("N"));
@@ -34,6 +34,11 @@ namespace Elrivio.Tests
             manager.OnDownloadProgress += (id, received, total) => { lock (events) events.Add("progress " + id); };
             manager.OnDownloadCompleted += (id, total, flags, status) => { lock (events) events.Add("done " + id + " " + total + " " + status); };
             manager.OnErrorInfo += (id, code, msg) => { lock (events) events.Add("error " + id + " " + code + " " + msg); };
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(folder)) Directory.Delete(folder, true);
         }
 
         static ClassDetail Lesson(string videoId) { return new ClassDetail { outerVideoId = videoId, dCourseId = videoId, name = videoId }; }
