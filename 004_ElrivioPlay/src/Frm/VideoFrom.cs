@@ -6,7 +6,9 @@ using Elrivio.Service.Business;
 using log4net;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace Elrivio.Play.Frm
@@ -24,12 +26,46 @@ namespace Elrivio.Play.Frm
         private DateTime startPlayTime;
 
         /// <summary>
+        /// 当前课节开始播放的位置（秒）
+        /// </summary>
+        private double startPosition;
+
+        /// <summary>
+        /// 当前课节的视频是否已打开
+        /// </summary>
+        private bool mediaOpened;
+
+        /// <summary>
+        /// 播放速度
+        /// </summary>
+        private double speedRatio = 1;
+
+        /// <summary>
         /// WPF播放控件及其宿主。WPF类型的字段放在这个类里，窗体类本身不含WPF类型的字段
         /// </summary>
         private class VideoHost
         {
             public System.Windows.Forms.Integration.ElementHost elementHost = new System.Windows.Forms.Integration.ElementHost();
             public ElrivioControl.MyClass.WpfVideoControl wpfVideoControl = new ElrivioControl.MyClass.WpfVideoControl();
+
+            /// <summary>
+            /// 播放控件加载（Init 设置视频账号）之后执行，已加载时立即执行
+            /// </summary>
+            public void WhenLoaded(Action action)
+            {
+                if (wpfVideoControl.IsLoaded)
+                {
+                    action();
+                    return;
+                }
+                System.Windows.RoutedEventHandler handler = null;
+                handler = (sender, e) =>
+                {
+                    wpfVideoControl.Loaded -= handler;
+                    action();
+                };
+                wpfVideoControl.Loaded += handler;
+            }
         }
 
         private VideoHost videoHost;
@@ -44,6 +80,8 @@ namespace Elrivio.Play.Frm
             Gload.videoFrom = this;
             Gload.VideoPlayEventHandle = VideoPlay;
             videoHost.wpfVideoControl.PlayEndEvent += WpfVideoControl_PlayEndEvent;
+            videoHost.wpfVideoControl.StartPlayEvent += WpfVideoControl_StartPlayEvent;
+            cboSpeed.SelectedIndex = 0;
         }
 
         #region 属性
@@ -86,7 +124,24 @@ namespace Elrivio.Play.Frm
             try
             {
                 LoadMenu();
+                videoHost.WhenLoaded(PlayFirstLesson);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// 播放第一个课节
+        /// </summary>
+        private void PlayFirstLesson()
+        {
+            try
+            {
+                trackVolume.Value = (int)(videoHost.wpfVideoControl.GetVolume() * 100);
                 PlayLesson(ClassDetail, ChapterIndex, JointIndex);
+                timerPosition.Start();
             }
             catch (Exception ex)
             {
@@ -99,7 +154,7 @@ namespace Elrivio.Play.Frm
         /// </summary>
         private void LoadMenu()
         {
-            List<Dictionary<string, string>> videoDownload = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload").GetNodes("/VideoDownload/Item[@MyClassId='" + ClassDetailList.MyClassId + "']");
+            List<Dictionary<string, string>> videoDownload = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload").GetNodes("/VideoDownload/Item[@MyClassId='" + ClassDetailList.Id + "']");
             List<MenuChapterControl> chapters = new List<MenuChapterControl>();
             for (int i = 0; i < ClassDetailList.myClassChapter.Count; i++)
             {
@@ -143,13 +198,14 @@ namespace Elrivio.Play.Frm
         }
 
         /// <summary>
-        /// 播放课节：上一课节的播放记录保存，从该课节的播放记录位置开始播放
+        /// 播放课节：上一课节的播放记录保存并上传，从该课节的播放记录位置开始播放
         /// </summary>
         private void PlayLesson(ClassDetail classDetail, int chapterIndex, int jointIndex)
         {
             if (this.ClassDetail != null && this.startPlayTime != DateTime.MinValue)
             {
                 SavePlayRecord(GetPosition());
+                SynPlayRecord();
             }
             this.ClassDetail = classDetail;
             this.ChapterIndex = chapterIndex;
@@ -165,27 +221,42 @@ namespace Elrivio.Play.Frm
             {
                 double.TryParse(record.Position, out position);
             }
+            // 线下播放：每个课节用自己下载的码率和目录，没有下载完成的课节线上播放
+            int playType = PlayType;
             string videoFilePath = string.Empty;
             if (PlayType == 1)
             {
-                Dictionary<string, string> item = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload").GetNodes("/VideoDownload/Item[@dCourseId='" + classDetail.dCourseId + "']").FirstOrDefault();
-                if (item != null && item.ContainsKey("VideoFilePath"))
+                Dictionary<string, string> item = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload").GetNodes("/VideoDownload/Item[@MyClassId='" + ClassDetailList.Id + "' and @dCourseId='" + classDetail.dCourseId + "']").FirstOrDefault();
+                int bitRate = 1;
+                string directoryName = string.Empty;
+                if (item != null && item.ContainsKey("VideoFilePath") && Gload.DownLoadManage.IsVideoExistence(classDetail.outerVideoId, item["VideoFilePath"], ref bitRate, ref directoryName))
                 {
+                    BitRate = bitRate;
                     videoFilePath = item["VideoFilePath"];
+                }
+                else
+                {
+                    playType = 0;
+                    BitRate = Gload.GetVideoDefinition();
                 }
             }
             this.startPlayTime = DateTime.Now;
-            videoHost.wpfVideoControl.LoadVideo(classDetail.outerVideoId, BitRate, PlayType, position, videoFilePath, 1);
-            SavePlayRecord(position);
+            this.startPosition = position;
+            this.mediaOpened = false;
+            videoHost.wpfVideoControl.LoadVideo(classDetail.outerVideoId, BitRate, playType, position, videoFilePath, speedRatio);
         }
 
         /// <summary>
-        /// 播放位置（秒）
+        /// 播放位置（秒）；视频打开之前是开始播放的位置
         /// </summary>
         private double GetPosition()
         {
             try
             {
+                if (!mediaOpened)
+                {
+                    return startPosition;
+                }
                 return videoHost.wpfVideoControl.Media.Position.TotalSeconds;
             }
             catch (Exception ex)
@@ -201,7 +272,7 @@ namespace Elrivio.Play.Frm
         }
 
         /// <summary>
-        /// 保存播放记录（开始播放、停止播放时）
+        /// 保存播放记录（离开课节、播放结束、关闭窗体时）
         /// </summary>
         private void SavePlayRecord(double position)
         {
@@ -252,6 +323,24 @@ namespace Elrivio.Play.Frm
         }
 
         /// <summary>
+        /// 后台上传最新听课记录
+        /// </summary>
+        private void SynPlayRecord()
+        {
+            Task.Run(() =>
+            {
+                try
+                {
+                    IocContainer.GetInstance().Resolve<IVideoPlayRecordApiService>().SynNewsSytudytime();
+                }
+                catch (Exception ex)
+                {
+                    logger.Error(ex);
+                }
+            });
+        }
+
+        /// <summary>
         /// 播放结束：播放下一课节
         /// </summary>
         private void WpfVideoControl_PlayEndEvent(TimeSpan duration)
@@ -259,27 +348,71 @@ namespace Elrivio.Play.Frm
             try
             {
                 SavePlayRecord(duration.TotalSeconds);
+                SynPlayRecord();
                 this.startPlayTime = DateTime.MinValue;
-                List<MenuChapterControl> chapters = panelMenu.Controls.OfType<MenuChapterControl>().ToList();
-                MenuChapterControl chapter = chapters.FirstOrDefault(x => x.ChapterIndex == ChapterIndex);
-                if (chapter == null)
+                NextLesson();
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// 下一课节：本章最后一节时播放下一章的第一节
+        /// </summary>
+        private void NextLesson()
+        {
+            List<MenuChapterControl> chapters = panelMenu.Controls.OfType<MenuChapterControl>().ToList();
+            MenuChapterControl chapter = chapters.FirstOrDefault(x => x.ChapterIndex == ChapterIndex);
+            if (chapter == null)
+            {
+                return;
+            }
+            int count = chapter.ClassChapter.myClassDetail.Count(x => !string.IsNullOrEmpty(x.outerVideoId));
+            if (JointIndex < count)
+            {
+                chapter.NextVideo(JointIndex);
+            }
+            else
+            {
+                MenuChapterControl nextChapter = chapters.FirstOrDefault(x => x.ChapterIndex == ChapterIndex + 1);
+                if (nextChapter != null)
                 {
-                    return;
+                    nextChapter.NextVideo(0);
+                    nextChapter.ShowTelescopic();
                 }
-                int count = chapter.ClassChapter.myClassDetail.Count(x => !string.IsNullOrEmpty(x.outerVideoId));
-                if (JointIndex < count)
+            }
+        }
+
+        /// <summary>
+        /// 视频打开：进度条的长度是视频的总长度
+        /// </summary>
+        private void WpfVideoControl_StartPlayEvent(TimeSpan duration)
+        {
+            try
+            {
+                mediaOpened = true;
+                trackPosition.Maximum = (int)duration.TotalSeconds;
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+
+        #region 播放条
+        /// <summary>
+        /// 上一节
+        /// </summary>
+        private void btnBefore_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                MenuChapterControl chapter = panelMenu.Controls.OfType<MenuChapterControl>().FirstOrDefault(x => x.ChapterIndex == ChapterIndex);
+                if (chapter != null)
                 {
-                    chapter.NextVideo(JointIndex);
-                }
-                else
-                {
-                    // 本章最后一节，播放下一章的第一节
-                    MenuChapterControl nextChapter = chapters.FirstOrDefault(x => x.ChapterIndex == ChapterIndex + 1);
-                    if (nextChapter != null)
-                    {
-                        nextChapter.NextVideo(0);
-                        nextChapter.ShowTelescopic();
-                    }
+                    chapter.BeforeVideo(JointIndex);
                 }
             }
             catch (Exception ex)
@@ -287,6 +420,118 @@ namespace Elrivio.Play.Frm
                 logger.Error(ex);
             }
         }
+
+        /// <summary>
+        /// 播放/暂停
+        /// </summary>
+        private void btnPlay_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (videoHost.wpfVideoControl.GetPlayState() == "播放")
+                {
+                    videoHost.wpfVideoControl.Pause();
+                }
+                else
+                {
+                    videoHost.wpfVideoControl.Play();
+                }
+                ShowPlayState();
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// 按钮文字跟随播放状态：播放中显示暂停
+        /// </summary>
+        private void ShowPlayState()
+        {
+            btnPlay.Text = videoHost.wpfVideoControl.GetPlayState() == "播放" ? "暂停" : "播放";
+        }
+
+        /// <summary>
+        /// 下一节
+        /// </summary>
+        private void btnNext_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                NextLesson();
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// 拖动进度条
+        /// </summary>
+        private void trackPosition_Scroll(object sender, EventArgs e)
+        {
+            try
+            {
+                videoHost.wpfVideoControl.SetPosition(TimeSpan.FromSeconds(trackPosition.Value));
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// 音量 0～1
+        /// </summary>
+        private void trackVolume_Scroll(object sender, EventArgs e)
+        {
+            try
+            {
+                videoHost.wpfVideoControl.SetVolume(trackVolume.Value / 100d);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// 播放速度，之后的课节也按这个速度播放
+        /// </summary>
+        private void cboSpeed_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                speedRatio = double.Parse(cboSpeed.SelectedItem.ToString(), CultureInfo.InvariantCulture);
+                videoHost.wpfVideoControl.SetSpeed(speedRatio);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// 显示播放位置和播放状态
+        /// </summary>
+        private void timerPosition_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (mediaOpened)
+                {
+                    trackPosition.Value = Math.Min((int)GetPosition(), trackPosition.Maximum);
+                }
+                ShowPlayState();
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+            }
+        }
+        #endregion
 
         /// <summary>
         /// 关闭播放窗体
@@ -307,9 +552,11 @@ namespace Elrivio.Play.Frm
         {
             try
             {
+                timerPosition.Stop();
                 if (this.ClassDetail != null && this.startPlayTime != DateTime.MinValue)
                 {
                     SavePlayRecord(GetPosition());
+                    SynPlayRecord();
                 }
                 videoHost.wpfVideoControl.Close();
             }
