@@ -270,5 +270,29 @@ namespace Elrivio.Tests
             Assert.Single(closed.GetJoint());
             Assert.Equal(0, closed.Unload());
         }
+
+        [Fact]
+        public void SecondaryControl_ARowsDeleteLeavesThePagesListWhole()
+        {
+            var xml = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
+            var list = new List<Dictionary<string, string>> { Item("1", 1), Item("1", 2) };
+            foreach (var item in list) xml.InsertNode("Item", true, "VideoDownload", new Hashtable { { "ID", item["ID"] } }, item);
+            using (var main = new Main())
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                var page = new SecondaryControl { ListChapter = list, MyClassId = "6001" };
+                PlayTests.Call(page, "LoadChapter");
+                var chapter = PlayTests.Field<Panel>(page, "panelContainer").Controls.OfType<ChapterControl>().Single();
+                // 确定 in the delete dialog once it is open
+                timer.Tick += (s, e) => { foreach (var form in Application.OpenForms.OfType<DeleteDownloadFrm>().ToList()) Click(form, "btnOK"); };
+                timer.Start();
+                var row = chapter.GetJoint().Single(j => j.DownLoadJoint["ID"] == "11");
+                PlayTests.Call(row, "btnDel_Click", row, EventArgs.Empty);
+                Assert.Equal(new[] { "12" }, chapter.GetJoint().Select(j => j.DownLoadJoint["ID"]));
+                Assert.Empty(xml.GetNodes("/VideoDownload/Item[@ID='11']"));
+                // 下载更多 reads the teacher from the page's first row
+                Assert.Equal(new[] { "301", "301" }, page.ListChapter.Select(x => x["TeacherId"]));
+            }
+        }
     }
 }

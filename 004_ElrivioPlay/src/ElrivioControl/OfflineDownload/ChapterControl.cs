@@ -112,7 +112,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                     joint.Width = ChapterWidth;
                     joint.YearTh = YearTh;
                     joint.Dock = DockStyle.Top;
-                    joint.SetVideoName(joints[i]);
+                    joint.SetVideoName(new Dictionary<string, string>(joints[i]));
                     joint.DeleteJoint += Joint_DeleteJoint;
                     height += joint.Height;
                     panelJoint.Controls.Add(joint);
