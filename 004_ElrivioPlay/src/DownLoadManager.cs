@@ -287,9 +287,14 @@ namespace Elrivio.Play
         {
             try
             {
-                if (!IsSuspendXml || string.IsNullOrEmpty(Gload.LoginUserName))
+                if (string.IsNullOrEmpty(Gload.LoginUserName))
                 {
                     return;
+                }
+                // 界面修改 XML 期间不写，等改完再写，下载状态不丢
+                while (!IsSuspendXml)
+                {
+                    Thread.Sleep(50);
                 }
                 lock (xmlLock)
                 {

@@ -130,6 +130,25 @@ namespace Elrivio.Tests
         }
 
         [Fact]
+        public void Manager_ACompletionWhileTheXmlIsBeingEdited_IsWrittenOnceTheEditEnds()
+        {
+            var xml = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
+            xml.InsertNode("Item", true, "VideoDownload", new Hashtable { { "ID", "1" } }, new Dictionary<string, string> { { "outerVideoId", A }, { "videoSize", "" }, { "receiveBytes", "" }, { "IsState", "0" }, { "CompletionTime", "" } });
+            // the page starts editing the XML as the last bytes arrive
+            manager.OnDownloadProgress += (id, received, total) => { if (received == total) manager.IsSuspendXml = false; };
+            manager.AddDownLoadVideo(Lesson(A), 1, false, folder);
+            for (int i = 0; i < 400 && manager.IsSuspendXml; i++) Thread.Sleep(25);
+            Assert.False(manager.IsSuspendXml);
+            Thread.Sleep(300);
+            Assert.Equal("0", xml.GetNodes("/VideoDownload/Item[@ID='1']")[0]["IsState"]);
+            manager.IsSuspendXml = true;
+            for (int i = 0; i < 200 && !Events().Any(e => e.StartsWith("done " + A)); i++) Thread.Sleep(25);
+            var item = xml.GetNodes("/VideoDownload/Item[@ID='1']")[0];
+            Assert.Equal(new[] { "205824", "1" }, new[] { item["receiveBytes"], item["IsState"] });
+            Assert.NotEqual("", item["CompletionTime"]);
+        }
+
+        [Fact]
         public void Manager_IsVideoExistence_FindsTheBitRate_DeleteRemovesTheFiles()
         {
             manager.AddDownLoadVideo(Lesson(A), 2, false, folder);
