@@ -5,7 +5,6 @@ using log4net;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -55,7 +54,7 @@ namespace Elrivio.Play
         public DownLoadManager()
         {
             IsSuspendXml = true;
-            classDownLoad = Elrivio.VideoDownLoad.ClassDownLoad.CreateInstance(ConfigurationManager.AppSettings["VideoUserId"], ConfigurationManager.AppSettings["VideoSecretkey"], ConfigurationManager.AppSettings["VideoReadToken"]);
+            classDownLoad = Elrivio.VideoDownLoad.ClassDownLoad.CreateInstance(Gload.VideoUserId, Gload.VideoSecretkey, Gload.VideoReadToken);
             classDownLoad.OnDownloadProgress += ClassDownLoad_OnDownloadProgress;
             classDownLoad.OnDownloadCompleted += ClassDownLoad_OnDownloadCompleted;
             classDownLoad.OnErrorInfo += ClassDownLoad_OnErrorInfo;
@@ -336,18 +335,29 @@ namespace Elrivio.Play
             }
         }
 
+        /// <summary>
+        /// 是正在下载的视频时结束它（不再是当前视频），返回 true
+        /// </summary>
+        private bool EndCurrent(string videoId)
+        {
+            lock (queue)
+            {
+                if (current == null || current.VideoID != videoId)
+                {
+                    return false;
+                }
+                current = null;
+                return true;
+            }
+        }
+
         private void ClassDownLoad_OnDownloadCompleted(string videoId, string flags, bool status)
         {
             try
             {
-                DownLoadFile file = current;
-                if (file == null || file.VideoID != videoId)
+                if (!EndCurrent(videoId))
                 {
                     return;
-                }
-                lock (queue)
-                {
-                    current = null;
                 }
                 UpdateXml(videoId, new Dictionary<string, string>() { { "videoSize", currentTotalBytes.ToString() }, { "receiveBytes", currentTotalBytes.ToString() }, { "IsState", "1" }, { "CompletionTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") } });
                 if (OnDownloadCompleted != null)
@@ -365,14 +375,9 @@ namespace Elrivio.Play
         {
             try
             {
-                DownLoadFile file = current;
-                if (file == null || file.VideoID != videoId)
+                if (!EndCurrent(videoId))
                 {
                     return;
-                }
-                lock (queue)
-                {
-                    current = null;
                 }
                 if (OnErrorInfo != null)
                 {
