@@ -1,8 +1,10 @@
 using Elrivio.Hook;
 using Elrivio.Play.ElrivioControl.MyClass;
+using Elrivio.Play.ElrivioControl.OfflineDownload;
 using Elrivio.Service.API;
 using log4net;
 using System;
+using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -108,6 +110,10 @@ namespace Elrivio.Play
             panelContainer.Height = control.Height;
             panelContainer.Controls.Add(control);
             panelPage.AutoScrollPosition = new System.Drawing.Point(0, 0);
+            // 打开的页面所在的标签高亮
+            bool offline = control is OfflineCourseControl || control is SecondaryControl;
+            btnMyClass.ForeColor = offline ? Color.FromArgb(160, 160, 160) : Color.FromArgb(237, 89, 52);
+            btnOfflineDownload.ForeColor = offline ? Color.FromArgb(237, 89, 52) : Color.FromArgb(160, 160, 160);
         }
 
         /// <summary>
