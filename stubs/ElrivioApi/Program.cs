@@ -61,7 +61,6 @@ namespace ElrivioApi
                 if (path.StartsWith("/video/", StringComparison.OrdinalIgnoreCase)) { ServeVideo(ctx, path.Substring(7)); return; }
                 if (path.StartsWith("/update/files/", StringComparison.OrdinalIgnoreCase)) { ServeUpdateFile(ctx, Uri.UnescapeDataString(path.Substring(14))); return; }
                 if (path.Equals("/api/PlayProtocoContent", StringComparison.OrdinalIgnoreCase)) { PlayProtocoContent(ctx); return; }
-                if (path.Equals("/api/DownloadProtocoContent", StringComparison.OrdinalIgnoreCase)) { DownloadProtocoContent(ctx); return; }
                 var form = ReadForm(ctx.Request);
                 object answer;
                 lock (sync)
@@ -475,12 +474,6 @@ namespace ElrivioApi
             string html = "<html><head><meta charset=\"utf-8\"><title>视频授课确认书</title></head><body><h3>" + System.Security.SecurityElement.Escape((string)bought["MyClassName"])
                 + "</h3><p>有效期至：" + bought["EndDateTime"] + "</p><pre>" + System.Security.SecurityElement.Escape((string)data["agreement"]) + "</pre></body></html>";
             Send(ctx, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes(html));
-        }
-
-        static void DownloadProtocoContent(HttpListenerContext ctx)
-        {
-            ctx.Response.AddHeader("Content-Disposition", "attachment; filename=protoco.txt");
-            Send(ctx, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes((string)data["agreement"]));
         }
         #endregion
 
