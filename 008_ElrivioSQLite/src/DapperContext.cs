@@ -70,24 +70,24 @@ namespace Elrivio.SQLite
         }
 
         /// <summary>
-        /// 查询第一条，没有返回null
+        /// 查询第一条，没有返回null；值以参数 param 传入
         /// </summary>
-        public T GetFirst<T>(string sql)
+        public T GetFirst<T>(string sql, object param = null)
         {
             using (var conn = GetConnection())
             {
-                return conn.QueryFirstOrDefault<T>(sql);
+                return conn.QueryFirstOrDefault<T>(sql, param);
             }
         }
 
         /// <summary>
-        /// 查询列表
+        /// 查询列表；值以参数 param 传入
         /// </summary>
-        public List<T> GetList<T>(string sql)
+        public List<T> GetList<T>(string sql, object param = null)
         {
             using (var conn = GetConnection())
             {
-                return conn.Query<T>(sql).ToList();
+                return conn.Query<T>(sql, param).ToList();
             }
         }
 

@@ -38,7 +38,7 @@ namespace Elrivio.Tests
             string error = "";
             var user = Get<ILoginService>().Login(name, pwd, ref error);
             Assert.NotNull(user);
-            WaitFor(() => Db.GetFirst<User>("select * from User where Auth='" + user.Auth + "'") != null);
+            WaitFor(() => Db.GetFirst<User>("select * from User where Auth=@Auth", new { user.Auth }) != null);
             return user;
         }
 

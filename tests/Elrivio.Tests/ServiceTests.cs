@@ -43,7 +43,7 @@ namespace Elrivio.Tests
             Assert.Equal("2", got.Definition);
             Assert.Equal("E:\\视频", got.VideoPath);
             Assert.True(got.IsAutoDownLoad);
-            Assert.Equal(1, Db.GetList<SetUpItem>("select * from SetUpItem where UserID='" + user + "'").Count);
+            Assert.Equal(1, Db.GetList<SetUpItem>("select * from SetUpItem where UserID=@user", new { user }).Count);
         }
 
         static DownloadItem Item(string user, string myClass, string parent, long chapter, int order, DateTime end)
@@ -151,11 +151,11 @@ namespace Elrivio.Tests
             Assert.Equal(2, service.GetALL(user).Count);
             Assert.DoesNotContain(service.GetByIsSynchroList(user, false), x => x.MyClassId == "a");
             // soft delete: the row stays, marked, for Delstudylog to report
-            Assert.Single(Db.GetList<VideoPlayRecord>("select * from VideoPlayRecord where UserId='" + user + "' and IsDelete=1"));
+            Assert.Single(Db.GetList<VideoPlayRecord>("select * from VideoPlayRecord where UserId=@user and IsDelete=1", new { user }));
 
             service.Delete(user);
             Assert.Empty(service.GetALL(user));
-            Assert.Equal(3, Db.GetList<VideoPlayRecord>("select * from VideoPlayRecord where UserId='" + user + "'").Count);
+            Assert.Equal(3, Db.GetList<VideoPlayRecord>("select * from VideoPlayRecord where UserId=@user", new { user }).Count);
         }
 
         [Fact]
