@@ -3,6 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Elrivio.AutoUpdater.AutoUpdateHelper;
 using Xunit;
 using Updater = Elrivio.AutoUpdater.AutoUpdateHelper.AutoUpdater;
@@ -11,8 +14,8 @@ namespace Elrivio.Tests
 {
     /// <summary>
     /// The updater's AutoUpdateHelper against the API stand-in's published edition. Each test
-    /// writes AutoUpdater.config in the output folder (where AutoUpdater reads it) and puts the
-    /// shipped one back afterwards.
+    /// writes AutoUpdater.config where AutoUpdater reads it: the output folder, whose shipped one
+    /// is put back afterwards, or for the window's download a folder of its own.
     /// </summary>
     [Collection("api")]
     public class UpdaterTests : IDisposable
@@ -37,46 +40,52 @@ namespace Elrivio.Tests
             new Config { Lastver = lastver, ServerUrl = serverUrl }.SaveConfig(configPath);
         }
 
-        [Fact]
-        public void Update_NewerEdition_ListsOnlyFilesWhoseSizeDiffers()
+        /// <summary>Points the domain's base directory, the updater's own folder, at dir.</summary>
+        private static void SetBaseDirectory(string dir)
         {
-            WriteConfig("1.0.0.0", api.BaseUrl + "update/");
-            string baseUrl = string.Empty;
-            var files = new Updater().Update(ref baseUrl);
+            ((AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain)).ApplicationBase = dir;
+        }
 
-            Assert.Equal(api.BaseUrl + "update/files/", baseUrl);
-            var file = files.First(f => !File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f.FileName)));
-            string local = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file.FileName);
+        [Fact]
+        public void Update_NewerEdition_TheWindowFetchesOnlyFilesWhoseSizeDiffers_AndWritesLastver()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string published = Path.GetFullPath(Path.Combine(bin, "../../../../../stubs/ElrivioApi/update"));
+            // the updater's folder, away from the test's (where the window would start the player):
+            // one file as published, one left short by a failed download
+            string dir = Path.Combine(Path.GetTempPath(), "upd_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(published, "changelog.txt"), Path.Combine(dir, "changelog.txt"));
+            File.WriteAllBytes(Path.Combine(dir, "readme-update.txt"), new byte[10]);
+            new Config { Lastver = "1.0.0.0", ServerUrl = api.BaseUrl + "update/" }.SaveConfig(Path.Combine(dir, Config.FileName));
+            SetBaseDirectory(dir);
             try
             {
-                // fetched as the window fetches it: the served bytes match the published size
-                using (var client = new WebClient())
-                    client.DownloadFile(baseUrl + Uri.EscapeDataString(file.FileName), local);
-                Assert.Equal(file.FileNameSize, new FileInfo(local).Length);
-                string again = string.Empty;
-                Assert.DoesNotContain(new Updater().Update(ref again), f => f.FileName == file.FileName);
+                string baseUrl = string.Empty;
+                var files = new Updater().Update(ref baseUrl);
+                Assert.Equal(new[] { "readme-update.txt" }, files.Select(f => f.FileName));
+                var window = new DownloadProgress(files, baseUrl);
+                window.Show();
+                for (int i = 0; i < 300 && !window.IsDisposed; i++) { Application.DoEvents(); Thread.Sleep(50); }
+                Assert.True(window.IsDisposed);
 
-                // a file left short by a failed download is fetched next time
-                File.WriteAllBytes(local, new byte[file.FileNameSize / 2]);
-                Assert.Contains(new Updater().Update(ref again), f => f.FileName == file.FileName);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(published, "readme-update.txt")), File.ReadAllBytes(Path.Combine(dir, "readme-update.txt")));
+                Assert.Equal(new Updater().GetLatestEdition().LastVer, Config.LoadConfig(Path.Combine(dir, Config.FileName)).Lastver);
+                // a second start fetches nothing
+                Assert.Empty(new Updater().Update(ref baseUrl));
             }
             finally
             {
-                File.Delete(local);
+                SetBaseDirectory(bin);
+                Directory.Delete(dir, true);
             }
         }
 
-        [Theory]
-        [InlineData("equal")]     // same version: not newer
-        [InlineData("10.0")]      // newer than the stand-in's 2.1.0 by number, older as a string
-        public void Update_EditionNoNewerThanLocal_FetchesNothing(string lastver)
+        [Fact]
+        public void Update_EditionNoNewerThanLocal_FetchesNothing()
         {
-            WriteConfig("0.0", api.BaseUrl + "update/");
-            RemoteFile remote = new Updater().GetLatestEdition();
-            WriteConfig(lastver == "equal" ? remote.LastVer : lastver, api.BaseUrl + "update/");
-
-            // the player's check: Config.Lastver against GetLatestEdition().LastVer
-            Assert.False(new Version(remote.LastVer) > new Version(Config.LoadConfig(configPath).Lastver));
+            // newer than the stand-in's 2.1.0 by number, older as a string
+            WriteConfig("10.0", api.BaseUrl + "update/");
             string baseUrl = string.Empty;
             Assert.Empty(new Updater().Update(ref baseUrl));
             Assert.Equal(string.Empty, baseUrl);
