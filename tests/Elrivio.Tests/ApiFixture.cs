@@ -22,14 +22,19 @@ namespace Elrivio.Tests
         public string BaseUrl { get; private set; }
         private readonly Process process;
 
+        /// <summary>Points the test domain's base directory (the program's own folder) at dir.</summary>
+        internal static void SetBaseDirectory(string dir)
+        {
+            ((AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain)).ApplicationBase = dir;
+        }
+
         public ApiFixture()
         {
             // Under Mono the test domain's base directory (set by xunit) has no trailing separator, where
             // .NET's has one; the program reads BaseDirectory + "ApiInteface.xml", so give it the separator.
             if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith("/"))
             {
-                var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
-                setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory + "/";
+                SetBaseDirectory(AppDomain.CurrentDomain.BaseDirectory + "/");
             }
             var dir = AppDomain.CurrentDomain.BaseDirectory;
             var exe = Path.GetFullPath(Path.Combine(dir, "../../../../../stubs/ElrivioApi/bin/Debug/net48/ElrivioApi.exe"));

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Elrivio.AutoUpdater.AutoUpdateHelper;
@@ -40,12 +39,6 @@ namespace Elrivio.Tests
             new Config { Lastver = lastver, ServerUrl = serverUrl }.SaveConfig(configPath);
         }
 
-        /// <summary>Points the domain's base directory, the updater's own folder, at dir.</summary>
-        private static void SetBaseDirectory(string dir)
-        {
-            ((AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain)).ApplicationBase = dir;
-        }
-
         [Fact]
         public void Update_NewerEdition_TheWindowFetchesOnlyFilesWhoseSizeDiffers_AndWritesLastver()
         {
@@ -58,7 +51,7 @@ namespace Elrivio.Tests
             File.Copy(Path.Combine(published, "changelog.txt"), Path.Combine(dir, "changelog.txt"));
             File.WriteAllBytes(Path.Combine(dir, "readme-update.txt"), new byte[10]);
             new Config { Lastver = "1.0.0.0", ServerUrl = api.BaseUrl + "update/" }.SaveConfig(Path.Combine(dir, Config.FileName));
-            SetBaseDirectory(dir);
+            ApiFixture.SetBaseDirectory(dir);
             try
             {
                 string baseUrl = string.Empty;
@@ -76,7 +69,7 @@ namespace Elrivio.Tests
             }
             finally
             {
-                SetBaseDirectory(bin);
+                ApiFixture.SetBaseDirectory(bin);
                 Directory.Delete(dir, true);
             }
         }
