@@ -124,7 +124,11 @@ namespace Elrivio.Comm
                         str = str;
                         break;
                 }
-                str += NumberToChinese(int.Parse(strnum.Substring(1, strnum.Length - 1)));
+                int rest = int.Parse(strnum.Substring(1, strnum.Length - 1));
+                if (rest > 0)
+                {
+                    str += (strnum[1] == '0' ? "零" : "") + NumberToChinese(rest);
+                }
             }
             return str;
         }

@@ -77,7 +77,7 @@ namespace Elrivio.Comm
                     foreach (var key in postData.Keys.ToArray())//key 参数名
                     {
                         var value = postData[key];//value 参数值
-                        strPostData += key + "=" + postData[key] + "&";
+                        strPostData += key + "=" + WebUtility.UrlEncode(value) + "&";
                     }
                 }
 
@@ -216,10 +216,10 @@ namespace Elrivio.Comm
                     foreach (string str in Header)
                     {
                         string[] strArr = str.Split(';');
-                        if (strArr[0].Trim().Split('=').Length == 2)
+                        if (strArr[0].Trim().Split(new[] { '=' }, 2).Length == 2)
                         {
-                            string key = strArr[0].Trim().Split('=')[0];
-                            string value = strArr[0].Trim().Split('=')[1];
+                            string key = strArr[0].Trim().Split(new[] { '=' }, 2)[0];
+                            string value = strArr[0].Trim().Split(new[] { '=' }, 2)[1];
                             dic.Add(key, value);
                         }
                     }

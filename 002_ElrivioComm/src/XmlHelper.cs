@@ -184,9 +184,9 @@ namespace Elrivio.Comm
                 XmlNodeList nodelist = xmldoc.SelectNodes(fatherNode);
                 if (nodelist.Count > 0)
                 {
-                    bool isChangeXml = false;  //根据Key值定位需要修改的节点，已经进入子节点集合
                     for (int i = 0; i < nodelist.Count; i++)
                     {
+                        bool isChangeXml = false;  //根据Key值定位需要修改的节点，已经进入子节点集合
                         XmlNodeList root = nodelist[i].ChildNodes;
                         foreach (XmlNode subnode in root)
                         {
@@ -356,9 +356,10 @@ namespace Elrivio.Comm
             try
             {
                 DataSet ds = new DataSet();
-                StreamReader FRData = new StreamReader(xmlFile, Encoding.Default);
-                ds.ReadXml(FRData);
-                FRData.Close();
+                using (StreamReader FRData = new StreamReader(xmlFile, Encoding.Default))
+                {
+                    ds.ReadXml(FRData);
+                }
                 if (ds.Tables.Count > 0)
                 {
                     return ds.Tables[0];

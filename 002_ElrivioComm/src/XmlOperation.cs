@@ -86,7 +86,7 @@ namespace Elrivio.Comm
                 }
                 else
                 {
-                    if (cacheDate > 0 && (DateTime.Now.Day - tmp.CreationTime.Day >= cacheDate || DateTime.Now.Day == tmp.CreationTime.Day))
+                    if (cacheDate > 0 && (DateTime.Now.Date - tmp.CreationTime.Date).Days < cacheDate)
                     {
                         return (T)obj;
                     }

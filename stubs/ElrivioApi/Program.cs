@@ -138,7 +138,7 @@ namespace ElrivioApi
             return form.TryGetValue(key, out v) ? v : null;
         }
 
-        /// <summary>Form body as the client sends it: key=value&amp;..., values raw or JavaScript escape()d.</summary>
+        /// <summary>Form body (application/x-www-form-urlencoded): key=value&amp;..., values URL-encoded.</summary>
         static Dictionary<string, string> ReadForm(HttpListenerRequest request)
         {
             var form = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -149,7 +149,7 @@ namespace ElrivioApi
             {
                 int eq = pair.IndexOf('=');
                 if (eq <= 0) continue;
-                form[pair.Substring(0, eq)] = Unescape(pair.Substring(eq + 1));
+                form[pair.Substring(0, eq)] = WebUtility.UrlDecode(pair.Substring(eq + 1));
             }
             return form;
         }
@@ -481,7 +481,7 @@ namespace ElrivioApi
         static object SynStudyTime(JObject user, Dictionary<string, string> form)
         {
             JArray logs;
-            try { logs = JArray.Parse(Get(form, "logs") ?? ""); }
+            try { logs = JArray.Parse(Unescape(Get(form, "logs") ?? "")); }
             catch (JsonException) { return Fail("10004", "学习记录格式错误"); }
             var lessonIds = Lessons().Select(l => (string)l.Item4["dCourseId"]).ToList();
             int saved = 0;
@@ -541,7 +541,7 @@ namespace ElrivioApi
         static object AddViolationUser(Dictionary<string, string> form)
         {
             JArray rows;
-            try { rows = JArray.Parse(Get(form, "violationUserJson") ?? ""); }
+            try { rows = JArray.Parse(Unescape(Get(form, "violationUserJson") ?? "")); }
             catch (JsonException) { return Fail("10004", "违规记录格式错误"); }
             var stored = new List<JObject>();
             foreach (JObject row in rows)

@@ -205,10 +205,11 @@ namespace Elrivio.Tests
         {
             var user = SignIn();
             Assert.Equal("0", Course.GetUserProtoco(user, "5001").stateTf);
-            Assert.True(Course.Addprotoco(user, "21", "5001", "13900000000", "张小明"));
+            Assert.True(Course.Addprotoco(user, "21", "5001", "+86 139-0000-0000", "张小明"));
             var agreement = Course.GetUserProtoco(user, "5001");
             Assert.Equal("1", agreement.stateTf);
             Assert.Equal("张小明", agreement.trueName);
+            Assert.Equal("+86 139-0000-0000", agreement.tel);
             Assert.False(Course.Addprotoco(user, "21", "9999", "13900000000", "张小明"));
             using (var client = new WebClient { Encoding = Encoding.UTF8 })
                 Assert.Contains("初级会计职称 全程班", client.DownloadString(Course.PlayProtocoContent("5001")));

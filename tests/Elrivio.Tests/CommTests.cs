@@ -32,6 +32,8 @@ namespace Elrivio.Tests
             Assert.Equal("三", CommFunction.NumberToChinese(3));
             Assert.Equal("一十二", CommFunction.NumberToChinese(12));
             Assert.Equal("三百四十五", CommFunction.NumberToChinese(345));
+            Assert.Equal("一十", CommFunction.NumberToChinese(10));
+            Assert.Equal("一百零五", CommFunction.NumberToChinese(105));
             Assert.True(CommFunction.IsIdCard("11010519491231002X"));
             Assert.True(CommFunction.IsIdCard("110105491231002"));
             Assert.False(CommFunction.IsIdCard("11010519491231002Y"));
@@ -55,6 +57,16 @@ namespace Elrivio.Tests
             File.Delete(Path.Combine("Data", "commtest", "VideoDownload.xml"));
             Assert.True(xml.IsXmlOccupy());
             Assert.False(xml.InsertNode("Video", false, "VideoDownload", null, new Dictionary<string, string> { { "VideoId", "v2" } }));
+
+            // the sibling update changes only the parent whose key matches, in the encrypted file
+            string file = Path.Combine("Data", "commtest", "Sibling.xml");
+            File.WriteAllText(file, "<VideoDownload>" + DesSecurity.DesEncrypt("<Video><VideoId>v1</VideoId><Progress>0</Progress></Video><Video><VideoId>v2</VideoId><Progress>0</Progress></Video>", "CHANGEME") + "</VideoDownload>");
+            Assert.True(new XmlHelper("Sibling", "commtest", "VideoDownload").UpdateSiblingNode("VideoDownload/Video", new Dictionary<string, string> { { "VideoId", "v1" } }, new Dictionary<string, string> { { "Progress", "50" } }));
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(file);
+            doc.DocumentElement.InnerXml = DesSecurity.DesDecrypt(doc.DocumentElement.InnerXml, "CHANGEME");
+            Assert.Equal("50", doc.SelectSingleNode("VideoDownload/Video[VideoId='v1']/Progress").InnerText);
+            Assert.Equal("0", doc.SelectSingleNode("VideoDownload/Video[VideoId='v2']/Progress").InnerText);
         }
 
         [Fact]
@@ -67,6 +79,16 @@ namespace Elrivio.Tests
             Assert.Equal("课程", loaded.Name);
             Assert.Equal(7, loaded.Count);
             Assert.Null(XmlOperation.GetEntity<CommCache>("nobody", "cache"));
+
+            // online, a cache kept for 3 days is read on its second day and dropped on its sixth
+            // (Mono takes a file's creation time from its last write)
+            File.SetCreationTime(file, DateTime.Now.AddDays(-1));
+            File.SetLastWriteTime(file, DateTime.Now.AddDays(-1));
+            Assert.Equal("课程", XmlOperation.GetEntity<CommCache>("commtest", "cache", 3).Name);
+            File.SetCreationTime(file, DateTime.Now.AddDays(-5));
+            File.SetLastWriteTime(file, DateTime.Now.AddDays(-5));
+            Assert.Null(XmlOperation.GetEntity<CommCache>("commtest", "cache", 3));
+            Assert.False(File.Exists(file));
         }
 
         [Fact]
