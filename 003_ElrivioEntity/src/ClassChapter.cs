@@ -46,9 +46,7 @@ namespace Elrivio.Entity
             // Strips newline, carriage return and vertical tab on read, so "Ch\r\n1" is returned
             // as "Ch1" while the raw value stays stored.
             get { return _chapterName.Replace("\n", "").Replace("\r", "").Replace("\v", ""); }
-            // A null assigned here replaces the empty default, and the getter then throws on
-            // Replace.
-            set { _chapterName = value; }
+            set { _chapterName = value ?? string.Empty; }
         }
         /// <summary>
         /// 排序号

@@ -33,8 +33,7 @@ namespace Elrivio.Entity
         {
             // Line breaks and vertical tabs are removed on every read, so "A\nB" is shown as "AB".
             get { return _name.Replace("\n", "").Replace("\r","").Replace("\v", ""); }
-            // Assigning null brings back the null case and makes the getter throw.
-            set { _name = value; }
+            set { _name = value ?? string.Empty; }
         }
         /// <summary>
         /// 章节编号

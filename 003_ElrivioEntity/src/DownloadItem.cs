@@ -44,8 +44,7 @@ namespace Elrivio.Entity
         {
             // Strips \n, \r and \v on read; "Part\v2" is returned as "Part2".
             get { return _chapterName.Replace("\n", "").Replace("\r", "").Replace("\v", ""); }
-            // Null stored here makes the getter throw.
-            set { _chapterName = value; }
+            set { _chapterName = value ?? string.Empty; }
         }
         /// <summary>
         /// 串讲索引
@@ -70,8 +69,7 @@ namespace Elrivio.Entity
         {
             // Same control-character stripping as ChapterName, applied on read only.
             get { return _name.Replace("\n", "").Replace("\r", "").Replace("\v", ""); }
-            // Null stored here makes the getter throw.
-            set { _name = value; }
+            set { _name = value ?? string.Empty; }
         }
         /// <summary>
         /// 教师编号

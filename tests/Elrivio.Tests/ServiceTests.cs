@@ -62,10 +62,12 @@ namespace Elrivio.Tests
             var service = Resolve<IDownloadItemService>();
             string user = NewId("dl"), myClass = NewId("c"), parent = NewId("p"), other = NewId("p");
             var end = new DateTime(2030, 1, 1);
+            var nameless = Item(user, NewId("c"), other, 1, 1, end.AddYears(-1));
+            nameless.ChapterName = null; nameless.name = null;
             service.Save(new List<DownloadItem>
             {
                 Item(user, myClass, parent, 2, 1, end), Item(user, myClass, parent, 1, 2, end),
-                Item(user, myClass, parent, 1, 1, end), Item(user, NewId("c"), other, 1, 1, end.AddYears(-1))
+                Item(user, myClass, parent, 1, 1, end), nameless
             });
             var all = service.GetALL(user);
             Assert.Equal(4, all.Count);
@@ -95,7 +97,8 @@ namespace Elrivio.Tests
             service.DeleteById(one.Id);
             Assert.Null(service.GetByDcourseId(myClass + "1-2", user));
             service.DeleteByMyclassId(myClass, "t1", user);
-            Assert.Single(service.GetALL(user));
+            var left = Assert.Single(service.GetALL(user));
+            Assert.Equal("", left.ChapterName + left.name);
         }
 
         static VideoPlayRecord Record(string user, string myClass, DateTime playDate)
@@ -193,7 +196,7 @@ namespace Elrivio.Tests
             });
             Db.SqlBulkCopyByDatatable("ClassDetail", new[] { "2", "10", "1" }.Select(o => new ClassDetail
             {
-                ClassDetailId = id + "c1-" + o, ChapterID = id + "c1", myClassId = id, teacherId = "t1", orders = o, name = "第" + o + "讲", UserId = user
+                ClassDetailId = id + "c1-" + o, ChapterID = id + "c1", myClassId = id, teacherId = "t1", orders = o, name = o == "10" ? null : "第" + o + "讲", UserId = user
             }).ToList());
 
             var model = service.GetDetail(userInfo, id, "0", "0");
@@ -201,6 +204,7 @@ namespace Elrivio.Tests
             var chapter = Assert.Single(model.myClassChapter);
             Assert.Equal("第一章", chapter.ChapterName);
             Assert.Equal(new[] { "1", "2", "10" }, chapter.myClassDetail.Select(x => x.orders));
+            Assert.Equal("", chapter.myClassDetail[2].name);
 
             var other = service.GetDetail(userInfo, "x", id, "t2");
             Assert.Equal("李版", other.MyClassName);
