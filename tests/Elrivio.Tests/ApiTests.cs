@@ -82,6 +82,7 @@ namespace Elrivio.Tests
             var user = SignIn();
             Assert.Equal("1001", user.UserId);
             Assert.False(string.IsNullOrEmpty(user.AuthGuid));
+            Assert.NotEqual("123456", Db.GetFirst<User>("select * from User where Auth=@Auth", new { user.Auth }).Pwd);
 
             bool offline = false;
             User local = null, refused = null;

@@ -26,7 +26,7 @@ namespace Elrivio.Service.API.Impl
                         if (resp.s == "10006")
                         {
                             User user = (User)JsonSerializer<User>.DeserializeJsonToObject(resp.list.ToString());
-                            user.Pwd = pwd;
+                            user.Pwd = Md5.Encrypt(user.UserId + pwd);
                             if (response.Cookie != null && response.Cookie.Count > 0 && response.Cookie.ContainsKey("Auth"))
                             {
                                 user.Auth = response.Cookie["Auth"];

@@ -34,7 +34,7 @@ namespace Elrivio.Service.Business.Impl
                     {
                         if (localUser.UserName.ToUpper() == userName.ToUpper() || localUser.Mobile.ToUpper() == userName.ToUpper() || localUser.Email.ToUpper() == userName.ToUpper())
                         {
-                            if (localUser.Pwd == pwd)
+                            if (localUser.Pwd == Md5.Encrypt(localUser.UserId + pwd) || localUser.Pwd == pwd) //或旧版本保存的明文密码
                             {
                                 return localUser;
                             }
