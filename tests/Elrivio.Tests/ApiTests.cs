@@ -155,6 +155,8 @@ namespace Elrivio.Tests
                 Assert.Equal(new[] { "70003", "70004" }, d.myClassChapter[1].myClassDetail.Select(l => l.dCourseId));
             }
             Assert.Null(detail.GetDetail(user, "5001", "6099", "0"));
+            detail.GetDetail(user, "5001", "6002", "0");
+            Assert.NotNull(Db.GetFirst<ClassDetailList>("select * from ClassDetailList where UserId='1001' and Id='6001'"));
         }
 
         [Fact]

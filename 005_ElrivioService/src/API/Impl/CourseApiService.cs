@@ -311,7 +311,7 @@ namespace Elrivio.Service.API.Impl
                 //删除课程数据
                 try
                 {
-                    context.ExecuteNonQuery($"delete from ClassDetailList where UserId='{EscapeSql(detailList.UserId)}'");
+                    context.ExecuteNonQuery($"delete from ClassDetailList where UserId='{EscapeSql(detailList.UserId)}' and Id='{EscapeSql(detailList.Id)}'");
                     var sql = $"insert into ClassDetailList(Id,MyClassId,ClassId,MyClassName,CourseId,MultiVersion,Explain,StudyUrl,Coverpic,IsBuy,YearTh,TeacherId,TeacherName,IsDown,CourseNum,UserId,IsDefault,AddDate)values('{EscapeSql(detailList.Id)}','{EscapeSql(detailList.MyClassId)}', '{EscapeSql(detailList.ClassId)}','{EscapeSql(detailList.MyClassName)}', '{EscapeSql(detailList.CourseId)}', '{EscapeSql(detailList.MultiVersion)}','{EscapeSql(detailList.Explain)}','{EscapeSql(detailList.StudyUrl)}', '{EscapeSql(detailList.Coverpic)}', '{EscapeSql(detailList.IsBuy)}', '{EscapeSql(detailList.YearTh)}','{EscapeSql(detailList.TeacherId)}','{EscapeSql(detailList.TeacherName)}','{EscapeSql(detailList.IsDown)}', '{EscapeSql(detailList.CourseNum)}', '{EscapeSql(detailList.UserId)}', '{EscapeSql(detailList.IsDefault)}', '{detailList.AddDate.ToString("yyyy-MM-dd HH:mm:ss")}')";
                     context.ExecuteNonQuery(sql);
                 }
