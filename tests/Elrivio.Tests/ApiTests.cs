@@ -136,6 +136,9 @@ namespace Elrivio.Tests
             Assert.Equal(new[] { "6001", "6002" }, fetched.Select(c => c.MyClassId));
             Assert.Equal("6", fetched[0].CourseNum);
             WaitFor(() => content.GetClasScomtent(user.UserId, "6002") != null);
+            content.GetClasScomtent(user, "5002");
+            WaitFor(() => content.GetClasScomtent(user.UserId, "6003") != null);
+            Assert.NotNull(content.GetClasScomtent(user.UserId, "6002"));
             Assert.All(content.GetClasScomtent(user, "5001"), c => Assert.Equal("5001", c.ParentClassId));
         }
 

@@ -194,7 +194,7 @@ namespace Elrivio.Service.API.Impl
                     CourseNum = item.CourseNum == null ? "" : item.CourseNum,
                     AddDate = DateTime.Now
                 }).ToList();
-                context.ExecuteNonQuery($"delete from ScomtentClassInfo where UserId='{EscapeSql(userId)}'");
+                context.ExecuteNonQuery($"delete from ScomtentClassInfo where UserId='{EscapeSql(userId)}' and ParentClassId='{EscapeSql(parentClassId)}'");
                 context.SqlBulkCopyByDatatable("ScomtentClassInfo", scomtentClassList);
             }
             catch (Exception ue)
