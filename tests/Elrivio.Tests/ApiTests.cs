@@ -230,6 +230,10 @@ namespace Elrivio.Tests
             items.Save(new List<DownloadItem> { new DownloadItem { ParentClassid = "5001", MyClassId = "6001", dCourseId = "70001", name = "1.1", ChapterName = "第一章", UserId = "1001", EndTime = new DateTime(2029, 1, 1) } });
             Assert.True(Course.GetMyClassValidity(user, "5001", new DateTime(2029, 1, 1)));
             Assert.Equal(new DateTime(2030, 12, 31), items.GetALL("1001").Single().EndTime);
+            // a class the server refuses (not bought) leaves the next class's items updated
+            items.Update("5001", new DateTime(2029, 1, 1));
+            Course.GetMyClassValidity(user, new[] { new DownloadItem { ParentClassid = "9999" } }.Concat(items.GetALL("1001")).ToList());
+            Assert.Equal(new DateTime(2030, 12, 31), items.GetALL("1001").Single().EndTime);
             Assert.False(Course.GetMyClassValidity(user, "5002", new DateTime(2020, 6, 30)));
 
             var records = Get<IVideoPlayRecordService>();

@@ -883,7 +883,7 @@ namespace Elrivio.Service.API.Impl
                                 }
                             }
                         }
-                        IocContainer.GetInstance().Resolve<IDownloadItemService>().Update(x, newEndTime.Value);
+                        if (newEndTime.HasValue) IocContainer.GetInstance().Resolve<IDownloadItemService>().Update(x, newEndTime.Value);
                     }
                     else
                     {
