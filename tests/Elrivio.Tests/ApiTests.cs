@@ -238,7 +238,7 @@ namespace Elrivio.Tests
 
             var records = Get<IVideoPlayRecordService>();
             records.Save(new VideoPlayRecord { ParentClassid = "5002", MyClassId = "6003", TeacherId = "302", DCourseId = "70041", UserId = "1001", Position = "10", EndTime = DateTime.Now.AddYears(1), PlayDate = DateTime.Now, UpdateTime = DateTime.Now, StartPlayTime = DateTime.Now });
-            Course.GetMyClassValidity(user, records.GetALL("1001"));
+            Course.GetMyClassValidity(user, new[] { new VideoPlayRecord { ParentClassid = "9999" } }.Concat(records.GetALL("1001")).ToList());
             Assert.True(records.GetALL("1001").Single().EndTime < DateTime.Now);
         }
 

@@ -829,7 +829,7 @@ namespace Elrivio.Service.API.Impl
                                 }
                             }
                         }
-                        IocContainer.GetInstance().Resolve<IVideoPlayRecordService>().Update(x, newEndTime.Value);
+                        if (newEndTime.HasValue) IocContainer.GetInstance().Resolve<IVideoPlayRecordService>().Update(x, newEndTime.Value);
                     }
                     else
                     {
