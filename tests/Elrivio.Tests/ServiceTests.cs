@@ -81,6 +81,7 @@ namespace Elrivio.Tests
                 new ClassInfo { UserId = user, MyClassId = parent, EndDateTime = "2030-01-01" },
                 new ClassInfo { UserId = user, MyClassId = other, EndDateTime = "2030-01-01" }
             });
+            service.Update(parent, end); // stores the end date without its time, as the validity check does
             var changed = service.GetByMyClassId(new List<string> { parent, other }, user);
             Assert.Equal(other, Assert.Single(changed).ParentClassid);
 
