@@ -116,18 +116,16 @@ namespace Elrivio.Service.Business.Impl
                 DapperContext dapper = DapperContext.GetInstance();
 
                 //查询
-                string sql = "select * from VideoPlayRecord where  userid='" + Escape(model.UserId) + "' order by PlayDate desc";
+                string sql = "select * from VideoPlayRecord where IsDelete=0 and userid='" + Escape(model.UserId) + "' order by PlayDate desc";
                 List<VideoPlayRecord> list = dapper.GetList<VideoPlayRecord>(sql);
-                // The read above has no IsDelete filter, so the limit covers deleted and live rows
-                // alike.
+                // Only live rows count toward the limit; soft-deleted rows stay for Delstudylog.
                 if (list.Count >= 10)
                 {
-                    // Keeps the 9 newest rows by PlayDate and deletes the rest, so after the
-                    // insert below the user has at most 10 records. For example, with 12 existing
-                    // rows, 3 are removed and the new one makes 10. Soft-deleted rows count here
-                    // too, and can be pruned.
+                    // Keeps the 9 newest live rows by PlayDate and deletes the other live rows, so
+                    // after the insert below the user has at most 10 live records. For example,
+                    // with 12 live rows, 3 are removed and the new one makes 10.
                     List<long> ids = list.Take(9).Select(x => x.Id).ToList();
-                    string delSql = "delete from VideoPlayRecord where userid='" + Escape(model.UserId) + "' and Id not in(" + string.Join(",", ids) + ")";
+                    string delSql = "delete from VideoPlayRecord where IsDelete=0 and userid='" + Escape(model.UserId) + "' and Id not in(" + string.Join(",", ids) + ")";
                     dapper.ExecuteNonQuery(delSql);
                 }
                 string strBuilder = "insert into  VideoPlayRecord(ParentClassid,MyClassId,MyClassName,OuterVideoId,DCourseId,DcourseName,TeacherId,"
