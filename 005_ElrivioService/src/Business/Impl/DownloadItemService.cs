@@ -130,7 +130,7 @@ namespace Elrivio.Service.Business.Impl
             try
             {
                 DapperContext ctx = DapperContext.GetInstance();
-                string sql = "select    a.* from DownloadItem a inner join ClassInfo b on (a.parentClassid=b.myclassid and date(a.EndTime)!=date(b.EndDateTime)) where  a.UserId='" + SqlValue.Escape(userId) + "' and parentClassid in('" + string.Join("','", parentClassids.Select(x => SqlValue.Escape(x))) + "')";
+                string sql = "select    a.* from DownloadItem a inner join ClassInfo b on (a.parentClassid=b.myclassid and a.UserId=b.UserId and date(a.EndTime)!=date(b.EndDateTime)) where  a.UserId='" + SqlValue.Escape(userId) + "' and parentClassid in('" + string.Join("','", parentClassids.Select(x => SqlValue.Escape(x))) + "')";
                 return ctx.GetList<DownloadItem>(sql);
             }
             catch (Exception ex)
