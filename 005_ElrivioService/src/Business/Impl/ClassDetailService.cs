@@ -72,9 +72,9 @@ namespace Elrivio.Service.Business.Impl
                 var model = ctx.GetFirst<ClassDetailList>(sql);
                 if (model != null)
                 {
-                    sql = "select * from ClassChapter where myClassId='" + SqlValue.Escape(myClassId) + "' and teacherId='" + SqlValue.Escape(model.TeacherId) + "'";
+                    sql = "select * from ClassChapter where myClassId='" + SqlValue.Escape(myClassId) + "' and teacherId='" + SqlValue.Escape(model.TeacherId) + "' and UserId='" + SqlValue.Escape(userId) + "'";
                     model.myClassChapter = ctx.GetList<ClassChapter>(sql);
-                    sql = "select * from ClassDetail where myClassId='" + SqlValue.Escape(myClassId) + "' and teacherId='" + SqlValue.Escape(model.TeacherId) + "'";
+                    sql = "select * from ClassDetail where myClassId='" + SqlValue.Escape(myClassId) + "' and teacherId='" + SqlValue.Escape(model.TeacherId) + "' and UserId='" + SqlValue.Escape(userId) + "'";
                     var myClassDetailList = ctx.GetList<ClassDetail>(sql);
                     model.myClassChapter.ForEach(x =>
                     {
