@@ -14,7 +14,7 @@ namespace Elrivio.Service.Business.Impl
     {
         [Import]
         public IViolationApiService ViolationApiService { get; set; }
-        private ILog logger = LogManager.GetLogger(typeof(VideoPlayRecordService));
+        private ILog logger = LogManager.GetLogger(typeof(ViolationService));
 
         /// <summary>
         /// 获取违规名称
