@@ -76,6 +76,7 @@ namespace Elrivio.Service.Business.Impl
             }
             catch (Exception ex)
             {
+                logger.Error(ex);
                 return new List<ClassList>();
             }
         }
