@@ -38,7 +38,7 @@ namespace Elrivio.Service.API.Impl
                                         logs = "[";
                                     double PlayTime = Convert.ToDouble(li.Position);
                                     var tmpVideTime = li.PlayDate - li.StartPlayTime;
-                                    int VideoTime = tmpVideTime.Hours * 3600 + tmpVideTime.Minutes * 60 + tmpVideTime.Seconds;
+                                    int VideoTime = (int)tmpVideTime.TotalSeconds;
 
                                     logs += "{\"DcourseId\":\"" + li.DCourseId + "\",\"StudyTime\":\"" + li.StartPlayTime + "\",\"time\":\"" + PlayTime + "\",\"videoTime\":\"" + VideoTime + "\"},";
 
@@ -119,7 +119,7 @@ namespace Elrivio.Service.API.Impl
                             double PlayTime = Convert.ToDouble(videoPlayRecords.Position);
 
                             var tmpVideTime = videoPlayRecords.PlayDate - videoPlayRecords.StartPlayTime;
-                            int VideoTime = tmpVideTime.Hours * 3600 + tmpVideTime.Minutes * 60 + tmpVideTime.Seconds;
+                            int VideoTime = (int)tmpVideTime.TotalSeconds;
 
                             string logs = "[{\"DcourseId\":\"" + videoPlayRecords.DCourseId + "\",\"StudyTime\":\"" + videoPlayRecords.StartPlayTime + "\",\"time\":\"" + PlayTime + "\",\"videoTime\":\"" + VideoTime + "\"}]";
                             string httpUri = GetApiAddress("synsytudytime");
