@@ -72,7 +72,7 @@ namespace Elrivio.Service.API.Impl
                         {
                             data += "{\"BlackId\":\"" + item.BlackId + "\",\"processName\":\"" + item.ProcessName + "\",\"UserId\":\"" + item.UserId + "\"},";
                         }
-                        data = data.Substring(0, data.Length - 1) + "]";
+                        data = data.TrimEnd(',') + "]";
 
                         string httpUri = GetApiAddress("AddViolationUser");
                         Dictionary<string, string> keyPairs = new Dictionary<string, string>();
