@@ -32,8 +32,12 @@ namespace Elrivio.Service.API.Impl
                             {
                                 Task.Run(() =>
                                 {
-                                    _dapperContext.ExecuteNonQuery("delete from BlackList");
-                                    _dapperContext.SqlBulkCopyByDatatable<BlackList>("BlackList", resp.list);
+                                    try
+                                    {
+                                        _dapperContext.ExecuteNonQuery("delete from BlackList");
+                                        _dapperContext.SqlBulkCopyByDatatable<BlackList>("BlackList", resp.list);
+                                    }
+                                    catch (Exception ex) { logger.Error(ex); }
                                 });
 
                             }
