@@ -721,7 +721,7 @@ namespace Elrivio.Service.API.Impl
             catch (Exception ue)
             {
                 logger.Error(ue);
-                return true;
+                return false;
             }
         }
         #endregion
