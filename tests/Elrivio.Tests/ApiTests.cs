@@ -82,6 +82,7 @@ namespace Elrivio.Tests
             var user = SignIn();
             Assert.Equal("1001", user.UserId);
             Assert.False(string.IsNullOrEmpty(user.AuthGuid));
+            Assert.NotEqual("123456", Db.GetFirst<User>("select * from User where Auth=@Auth", new { user.Auth }).Pwd);
 
             bool offline = false;
             User local = null, refused = null;
@@ -135,6 +136,9 @@ namespace Elrivio.Tests
             Assert.Equal(new[] { "6001", "6002" }, fetched.Select(c => c.MyClassId));
             Assert.Equal("6", fetched[0].CourseNum);
             WaitFor(() => content.GetClasScomtent(user.UserId, "6002") != null);
+            content.GetClasScomtent(user, "5002");
+            WaitFor(() => content.GetClasScomtent(user.UserId, "6003") != null);
+            Assert.NotNull(content.GetClasScomtent(user.UserId, "6002"));
             Assert.All(content.GetClasScomtent(user, "5001"), c => Assert.Equal("5001", c.ParentClassId));
         }
 
@@ -154,6 +158,8 @@ namespace Elrivio.Tests
                 Assert.Equal(new[] { "70003", "70004" }, d.myClassChapter[1].myClassDetail.Select(l => l.dCourseId));
             }
             Assert.Null(detail.GetDetail(user, "5001", "6099", "0"));
+            detail.GetDetail(user, "5001", "6002", "0");
+            Assert.NotNull(Db.GetFirst<ClassDetailList>("select * from ClassDetailList where UserId='1001' and Id='6001'"));
         }
 
         [Fact]
@@ -225,11 +231,15 @@ namespace Elrivio.Tests
             items.Save(new List<DownloadItem> { new DownloadItem { ParentClassid = "5001", MyClassId = "6001", dCourseId = "70001", name = "1.1", ChapterName = "第一章", UserId = "1001", EndTime = new DateTime(2029, 1, 1) } });
             Assert.True(Course.GetMyClassValidity(user, "5001", new DateTime(2029, 1, 1)));
             Assert.Equal(new DateTime(2030, 12, 31), items.GetALL("1001").Single().EndTime);
+            // a class the server refuses (not bought) leaves the next class's items updated
+            items.Update("5001", new DateTime(2029, 1, 1));
+            Course.GetMyClassValidity(user, new[] { new DownloadItem { ParentClassid = "9999" } }.Concat(items.GetALL("1001")).ToList());
+            Assert.Equal(new DateTime(2030, 12, 31), items.GetALL("1001").Single().EndTime);
             Assert.False(Course.GetMyClassValidity(user, "5002", new DateTime(2020, 6, 30)));
 
             var records = Get<IVideoPlayRecordService>();
             records.Save(new VideoPlayRecord { ParentClassid = "5002", MyClassId = "6003", TeacherId = "302", DCourseId = "70041", UserId = "1001", Position = "10", EndTime = DateTime.Now.AddYears(1), PlayDate = DateTime.Now, UpdateTime = DateTime.Now, StartPlayTime = DateTime.Now });
-            Course.GetMyClassValidity(user, records.GetALL("1001"));
+            Course.GetMyClassValidity(user, new[] { new VideoPlayRecord { ParentClassid = "9999" } }.Concat(records.GetALL("1001")).ToList());
             Assert.True(records.GetALL("1001").Single().EndTime < DateTime.Now);
         }
 

@@ -194,7 +194,7 @@ namespace Elrivio.Service.API.Impl
                     CourseNum = item.CourseNum == null ? "" : item.CourseNum,
                     AddDate = DateTime.Now
                 }).ToList();
-                context.ExecuteNonQuery($"delete from ScomtentClassInfo where UserId='{EscapeSql(userId)}'");
+                context.ExecuteNonQuery($"delete from ScomtentClassInfo where UserId='{EscapeSql(userId)}' and ParentClassId='{EscapeSql(parentClassId)}'");
                 context.SqlBulkCopyByDatatable("ScomtentClassInfo", scomtentClassList);
             }
             catch (Exception ue)
@@ -311,7 +311,7 @@ namespace Elrivio.Service.API.Impl
                 //删除课程数据
                 try
                 {
-                    context.ExecuteNonQuery($"delete from ClassDetailList where UserId='{EscapeSql(detailList.UserId)}'");
+                    context.ExecuteNonQuery($"delete from ClassDetailList where UserId='{EscapeSql(detailList.UserId)}' and Id='{EscapeSql(detailList.Id)}'");
                     var sql = $"insert into ClassDetailList(Id,MyClassId,ClassId,MyClassName,CourseId,MultiVersion,Explain,StudyUrl,Coverpic,IsBuy,YearTh,TeacherId,TeacherName,IsDown,CourseNum,UserId,IsDefault,AddDate)values('{EscapeSql(detailList.Id)}','{EscapeSql(detailList.MyClassId)}', '{EscapeSql(detailList.ClassId)}','{EscapeSql(detailList.MyClassName)}', '{EscapeSql(detailList.CourseId)}', '{EscapeSql(detailList.MultiVersion)}','{EscapeSql(detailList.Explain)}','{EscapeSql(detailList.StudyUrl)}', '{EscapeSql(detailList.Coverpic)}', '{EscapeSql(detailList.IsBuy)}', '{EscapeSql(detailList.YearTh)}','{EscapeSql(detailList.TeacherId)}','{EscapeSql(detailList.TeacherName)}','{EscapeSql(detailList.IsDown)}', '{EscapeSql(detailList.CourseNum)}', '{EscapeSql(detailList.UserId)}', '{EscapeSql(detailList.IsDefault)}', '{detailList.AddDate.ToString("yyyy-MM-dd HH:mm:ss")}')";
                     context.ExecuteNonQuery(sql);
                 }
@@ -721,7 +721,7 @@ namespace Elrivio.Service.API.Impl
             catch (Exception ue)
             {
                 logger.Error(ue);
-                return true;
+                return false;
             }
         }
         #endregion
@@ -829,7 +829,7 @@ namespace Elrivio.Service.API.Impl
                                 }
                             }
                         }
-                        IocContainer.GetInstance().Resolve<IVideoPlayRecordService>().Update(x, newEndTime.Value);
+                        if (newEndTime.HasValue) IocContainer.GetInstance().Resolve<IVideoPlayRecordService>().Update(x, newEndTime.Value);
                     }
                     else
                     {
@@ -883,7 +883,7 @@ namespace Elrivio.Service.API.Impl
                                 }
                             }
                         }
-                        IocContainer.GetInstance().Resolve<IDownloadItemService>().Update(x, newEndTime.Value);
+                        if (newEndTime.HasValue) IocContainer.GetInstance().Resolve<IDownloadItemService>().Update(x, newEndTime.Value);
                     }
                     else
                     {

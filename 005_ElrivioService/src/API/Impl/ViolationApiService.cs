@@ -32,8 +32,12 @@ namespace Elrivio.Service.API.Impl
                             {
                                 Task.Run(() =>
                                 {
-                                    _dapperContext.ExecuteNonQuery("delete from BlackList");
-                                    _dapperContext.SqlBulkCopyByDatatable<BlackList>("BlackList", resp.list);
+                                    try
+                                    {
+                                        _dapperContext.ExecuteNonQuery("delete from BlackList");
+                                        _dapperContext.SqlBulkCopyByDatatable<BlackList>("BlackList", resp.list);
+                                    }
+                                    catch (Exception ex) { logger.Error(ex); }
                                 });
 
                             }
@@ -72,7 +76,7 @@ namespace Elrivio.Service.API.Impl
                         {
                             data += "{\"BlackId\":\"" + item.BlackId + "\",\"processName\":\"" + item.ProcessName + "\",\"UserId\":\"" + item.UserId + "\"},";
                         }
-                        data = data.Substring(0, data.Length - 1) + "]";
+                        data = data.TrimEnd(',') + "]";
 
                         string httpUri = GetApiAddress("AddViolationUser");
                         Dictionary<string, string> keyPairs = new Dictionary<string, string>();
