@@ -159,7 +159,7 @@ namespace Elrivio.Tests
             }
             Assert.Null(detail.GetDetail(user, "5001", "6099", "0"));
             detail.GetDetail(user, "5001", "6002", "0");
-            Assert.NotNull(Db.GetFirst<ClassDetailList>("select * from ClassDetailList where UserId='1001' and Id='6001'"));
+            Assert.NotNull(Db.GetFirst<ClassDetailList>("select * from ClassDetailList where UserId=@UserId and Id=@Id", new { UserId = "1001", Id = "6001" }));
         }
 
         [Fact]
