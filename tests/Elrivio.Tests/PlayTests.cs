@@ -54,6 +54,19 @@ namespace Elrivio.Tests
                 Call(chapter, "ControlTelescopic_Click", chapter, EventArgs.Empty);
                 Assert.Equal(41, chapter.Height);
                 Assert.Equal(new[] { 70, -70 }, reported);
+
+                // The first chapter, clicked before its rows were built, opens too; clicked again
+                // before the rows arrive, it closes, and its rows are built once.
+                var first = new CourseChapterControl { ClassChapter = detail.myClassChapter[0], ChapterIndex = 1, ClassDetailList = detail, Dock = DockStyle.Top };
+                first.TelescopicClassChapter += (id, h) => reported.Add(h);
+                form.Controls.Add(first);
+                Call(first, "ControlTelescopic_Click", first, EventArgs.Empty);
+                Assert.Equal(41 + 40, first.Height);
+                Call(first, "ControlTelescopic_Click", first, EventArgs.Empty);
+                Pump();
+                Assert.Equal(41, first.Height);
+                Assert.Equal(new[] { 70, -70, 40, -40 }, reported);
+                Assert.Single(Field<Panel>(first, "panelCourseJoin").Controls);
             }
         }
 

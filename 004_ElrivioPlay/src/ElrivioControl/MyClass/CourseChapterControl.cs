@@ -214,10 +214,14 @@ namespace Elrivio.Play.ElrivioControl.MyClass
             {
 
                 // Rows are created lazily on the first expand or play request, and the requested
-                // course is marked as playing while they are built.
-                if (this.panelCourseJoin.Controls.Count == 0)
+                // course is marked as playing while they are built. CourseJointHeight is set at
+                // once, so a second request before the rows arrive does not build them again. A
+                // lazy load leaves the panel closed, as the control has not grown, so the branch
+                // below opens it.
+                if (this.CourseJointHeight == 0)
                 {
                     this.LoadCourseJoint(courseId);
+                    this.panelControl.Height = 0;
                 }
                 // A play request never collapses a chapter: it opens a closed one and leaves an
                 // open one as it is. A click toggles the chapter.
