@@ -194,9 +194,9 @@ namespace Elrivio.Play.ElrivioControl.MyClass.Menu
             lblCourseName.AutoSize = true;
 
             int nameWidth = lblCourseName.Width;
-            // Room left for the name: 280 - 30 - 10 = 240 px at default size. Longer names are cut
-            // to that width with an ellipsis.
-            int backWidth = this.Width - panelleftTitle.Width - panelQuarantine.Width;
+            // Room left for the name beside the title, chapter-index and spacer panels: 280 - 30 -
+            // 0 - 10 = 240 px at default size. Longer names are cut to that width with an ellipsis.
+            int backWidth = this.Width - panelleftTitle.Width - panelChapterIndex.Width - panelQuarantine.Width;
             if (backWidth < nameWidth)
             {
                 lblCourseName.AutoSize = false;
