@@ -67,6 +67,9 @@ namespace Elrivio.Play.ElrivioControl.MyClass
         {
             InitializeComponent();
             this.Loaded += new RoutedEventHandler(WpfVideoControl_Loaded);
+            // The static network event holds the control only while it is loaded; Init attaches it
+            // again when the control is loaded again.
+            this.Unloaded += (sender, e) => NetworkChange.NetworkAvailabilityChanged -= networkchanged;
         }
 
         private void WpfVideoControl_Loaded(object sender, RoutedEventArgs e)
@@ -106,15 +109,20 @@ namespace Elrivio.Play.ElrivioControl.MyClass
             string pid = "";
             string server = "";
             Media.initPlayerInfo(ip, pid, server);
-            // Handlers are attached on each Loaded event. If the control is loaded more than once,
-            // each event fires its handler again for every attach.
+            // Init runs on each Loaded event, so each handler is detached before it is attached and
+            // stays attached once however often the control is loaded.
+            Media.MediaOpened -= Media_MediaOpened;
             Media.MediaOpened += Media_MediaOpened;
+            Media.BufferingEnded -= Media_BufferingEnded;
             Media.BufferingEnded += Media_BufferingEnded;
+            Media.MediaEnded -= Media_MediaEnded;
             Media.MediaEnded += Media_MediaEnded;
+            Media.MediaFailed -= Media_MediaFailed;
             Media.MediaFailed += Media_MediaFailed;
+            Media.SeekingEnded -= Media_SeekingEnded;
             Media.SeekingEnded += Media_SeekingEnded;
-            // This is a static event, so the control stays referenced by it while the application
-            // runs.
+            // This is a static event; the Unloaded handler detaches it.
+            NetworkChange.NetworkAvailabilityChanged -= networkchanged;
             NetworkChange.NetworkAvailabilityChanged += networkchanged;
         }
         /// <summary>
