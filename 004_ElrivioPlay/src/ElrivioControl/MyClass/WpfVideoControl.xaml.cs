@@ -252,12 +252,13 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                             {
                                 if (Media.MediaState == MediaState.Pause)
                                 {
-                                    // Whole seconds from the last end position, ignoring
-                                    // milliseconds. Example: 0:01:05.700 gives 65, and the seek
-                                    // below goes to 64 s, one second before that point.
+                                    // Whole seconds from the last end position of this video (its
+                                    // start position until one is set), ignoring milliseconds.
+                                    // Example: 0:01:05.700 gives 65, and the seek below goes to
+                                    // 64 s, one second before that point, but never before 0 s.
                                     int secnum = currentPosition.Hours * 60 * 60 + currentPosition.Minutes * 60 + currentPosition.Seconds;
 
-                                    TimeSpan ts = new TimeSpan(0, 0, secnum - 1);
+                                    TimeSpan ts = new TimeSpan(0, 0, Math.Max(secnum - 1, 0));
                                     SetPosition(ts);
                                 }
                             }
@@ -354,6 +355,7 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                        this.startPosition = startPosition;
                        this.videoFilePath = videoFilePath;
                        this.speedRatio = speedRatio;
+                       currentPosition = TimeSpan.FromSeconds(Math.Max(startPosition, 0));
                        VideLoadin.Visibility = Visibility.Visible;
 
                        if (!String.IsNullOrEmpty(videoFilePath))
