@@ -338,8 +338,8 @@ namespace Elrivio.Play.ElrivioControl.MyClass
             {
                 // The work runs on a task but immediately marshals everything back to the UI
                 // thread, so the SDK call and UI updates happen on the dispatcher thread.
-                // LoadVideo returns before the video is requested, and errors inside the task are
-                // not caught by the try below.
+                // LoadVideo returns before the video is requested, so errors inside the task are
+                // not caught by the try below; the continuation after the task logs them.
                 Task task = new Task(() =>
                 {
                     this.Dispatcher.Invoke(() =>
@@ -405,6 +405,7 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                        }
                    });
                 });
+                task.ContinueWith(t => logger.Error(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
                 task.Start();               
             }
             catch (Exception ex)
