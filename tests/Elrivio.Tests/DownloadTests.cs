@@ -288,6 +288,19 @@ namespace Elrivio.Tests
             closed.LoadJoint();
             Assert.Single(closed.GetJoint());
             Assert.Equal(0, closed.Unload());
+
+            // A stored record without a name is named from the class's details and kept under a new
+            // ID; one whose chapter the class lacks stays unnamed, and the XML is left free.
+            SignIn();
+            var xml = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
+            var unnamed = Item("91", 1); unnamed.Remove("name"); unnamed["dCourseId"] = "70001";
+            var lost = Item("99", 1); lost.Remove("name");
+            foreach (var item in new[] { unnamed, lost }) xml.InsertNode("Item", true, "VideoDownload", new Hashtable { { "ID", item["ID"] }, { "dCourseId", item["dCourseId"] }, { "MyClassId", "6001" } }, item);
+            new ChapterControl { ClassChapter = new List<Dictionary<string, string>> { lost, unnamed } }.LoadJoint();
+            var named = xml.GetNodes("/VideoDownload/Item[@dCourseId='70001']").Single();
+            Assert.Equal("1.1 会计的概念与目标", named["name"]);
+            Assert.NotEqual("911", named["ID"]);
+            Assert.True(manager.IsSuspendXml);
         }
 
         [Fact]

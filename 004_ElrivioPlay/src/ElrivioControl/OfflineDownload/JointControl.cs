@@ -511,9 +511,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                         string id = Guid.NewGuid().ToString();
                         Hashtable condition = new Hashtable();
                         condition.Add("ID", id);
-                        // Dictionary.Add throws if "ID" already exists. The exception is caught by
-                        // the outer handler, and nothing is inserted in that case.
-                        DownLoadJoint.Add("ID", id);
+                        // The fresh GUID replaces an ID the record may already have.
+                        DownLoadJoint["ID"] = id;
                         if (DownLoadJoint.ContainsKey("dCourseId"))
                         {
                             condition.Add("dCourseId", DownLoadJoint["dCourseId"]);
@@ -681,6 +680,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             catch (Exception ex)
             {
                 logger.Error(ex);
+                // A rebuild that failed before its XML edit ended leaves the download XML free again.
+                Gload.DownLoadManage.IsSuspendXml = true;
             }
         }
 
