@@ -198,6 +198,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                 // image.
                 if (Gload.DownLoadManage.IsDownLoad(DownLoadJoint["outerVideoId"]))
                 {
+                    btnSuspend.Tag = "暂停下载";
                     btnSuspend.BackgroundImage = Resources.download_ico_pause_min;
                 }
                 else
