@@ -324,6 +324,19 @@ namespace Elrivio.Tests
                 Assert.Empty(xml.GetNodes("/VideoDownload/Item[@ID='11']"));
                 // 下载更多 reads the teacher from the page's first row
                 Assert.Equal(new[] { "301", "301" }, page.ListChapter.Select(x => x["TeacherId"]));
+
+                // Shown, a page follows completed downloads; left by 返回, it no longer does.
+                using (var form = new Form())
+                {
+                    var shown = new SecondaryControl { ListChapter = list.Skip(1).ToList(), MyClassId = "6001" };
+                    var completed = typeof(Gload).GetField("OnDownloadCompletedEvent", BindingFlags.Static | BindingFlags.NonPublic);
+                    Func<bool> follows = () => ((Delegate)completed.GetValue(null))?.GetInvocationList().Any(d => d.Target == shown) == true;
+                    form.Controls.Add(shown);
+                    form.Show();
+                    Assert.True(follows());
+                    PlayTests.Call(shown, "btnGoBack_Click", null, null);
+                    Assert.False(follows());
+                }
             }
         }
     }

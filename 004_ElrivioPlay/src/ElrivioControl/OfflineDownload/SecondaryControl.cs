@@ -303,8 +303,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         {
             try
             {
-                // Subscribing in Load means ClerEvent and Dispose are the only places where
-                // chapter events are released.
+                // Subscribed once in Load; going back to the course list discards this page and
+                // releases it.
                 Gload.OnDownloadCompletedEvent += Gload_OnDownloadCompletedEvent;
                 // Both header buttons are sized from the download-more image, so they match each
                 // other.
@@ -507,8 +507,10 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         {
             try
             {
-                // Chapter events are cleared before the course list replaces this control.
+                // Chapter events and the completed-download event are cleared before the course
+                // list replaces this control.
                 ClerEvent();//清除事件
+                Gload.OnDownloadCompletedEvent -= Gload_OnDownloadCompletedEvent;
                 OfflineCourseControl offlineCourse = new OfflineCourseControl();
                 offlineCourse.Name = "OfflineCourseControl";
                 Gload.UserControlJumpHandle(offlineCourse);
