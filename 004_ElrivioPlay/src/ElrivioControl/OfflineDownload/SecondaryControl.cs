@@ -291,6 +291,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             }
             catch (Exception ex)
             {
+                Gload.DownLoadManage.IsSuspendXml = true;
                 logger.Error(ex);
             }
         }
