@@ -347,7 +347,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             {
                 // Rebuilds the chapter list from ListChapter. It runs on every load and again
                 // after more lessons are downloaded, so every height change must be undone before
-                // it is applied again.
+                // it is applied again. The old chapter controls are disposed, not only removed.
+                panelContainer.Controls.Cast<Control>().ToList().ForEach(x => x.Dispose());
                 panelContainer.Controls.Clear();
                 // Removes the old container height before resetting it, so panelSecondary goes
                 // back to the header height alone. For example, a 55 header plus a 4 container
