@@ -64,6 +64,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         //年份
         public string YearTh { get; set; }
         private ILog logger = LogManager.GetLogger(typeof(SecondaryControl));
+        // One tooltip serves every header button, so hovering creates no new window.
+        private ToolTip tip = new ToolTip();
         private System.ComponentModel.IContainer components = null;
 
         public SecondaryControl()
@@ -217,7 +219,6 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             try
             {
                 System.Windows.Forms.Button selectedItem = sender as System.Windows.Forms.Button;
-                ToolTip tip = new ToolTip();
                 tip.ShowAlways = true;
                 // The tooltip text is "全部" plus the button's Tag, so every button wired to this
                 // handler needs a Tag.
@@ -616,7 +617,6 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             try
             {
                 System.Windows.Forms.Button selectedItem = sender as System.Windows.Forms.Button;
-                ToolTip tip = new ToolTip();
                 tip.ShowAlways = true;
                 // The button's Tag supplies the action name, so each header button must carry one.
                 tip.SetToolTip(selectedItem, "全部" + selectedItem.Tag.ToString());
@@ -641,6 +641,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             // ClerEvent runs whether or not disposing is true, so chapter events are released even
             // when components is null.
             ClerEvent();//清除事件
+            if (disposing) tip.Dispose();
             base.Dispose(disposing);
         }
         #endregion
