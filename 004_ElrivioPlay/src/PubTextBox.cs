@@ -72,7 +72,8 @@ namespace Elrivio.Play
                 // The hint is centred using the box's Font rather than WaterFont. With Height 30
                 // and a measured height of 20, Top is 15 - 10 = 5, and the text padding becomes
                 // (2, 5).
-                SizeF size = this.CreateGraphics().MeasureString(value, this.Font);
+                SizeF size;
+                using (Graphics g = this.CreateGraphics()) size = g.MeasureString(value, this.Font);
                 lblwaterText.Top = this.Height / 2 - (int)(size.Height / 2);
                 lblwaterText.Left = 2;
                 _textpadding = new Padding(lblwaterText.Left, lblwaterText.Top, 0, 0);
@@ -105,7 +106,8 @@ namespace Elrivio.Play
         protected override void OnSizeChanged(EventArgs e)
         {
             lblwaterText.Width = this.Width;
-            SizeF size = this.CreateGraphics().MeasureString(WaterText, this.Font);
+            SizeF size;
+            using (Graphics g = this.CreateGraphics()) size = g.MeasureString(WaterText, this.Font);
             lblwaterText.Top = this.Height / 2 - (int)(size.Height / 2);
             lblwaterText.Left = 2;
             _textpadding = new Padding(lblwaterText.Left, lblwaterText.Top, 0, 0);
@@ -115,7 +117,8 @@ namespace Elrivio.Play
         }
         protected override void OnResize(EventArgs e)
         {
-            SizeF size = this.CreateGraphics().MeasureString(WaterText, this.Font);
+            SizeF size;
+            using (Graphics g = this.CreateGraphics()) size = g.MeasureString(WaterText, this.Font);
             lblwaterText.Top = this.Height / 2 - (int)(size.Height / 2);
             lblwaterText.Left = 2;
             _textpadding = new Padding(lblwaterText.Left, lblwaterText.Top, 0, 0);
