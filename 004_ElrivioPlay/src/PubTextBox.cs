@@ -169,12 +169,12 @@ namespace Elrivio.Play
                 try
                 {
                     stmp = Clipboard.GetText();
+                    // The flag is set once the original is read, so it is put back even when a
+                    // later call of the swap fails.
+                    if (stmp.Length > 0) flag = true;
                     Clipboard.Clear();
                     string stmp2 = stmp.Replace(Char.ConvertFromUtf32(13), "").Replace(Char.ConvertFromUtf32(10), "");
                     Clipboard.SetText(stmp2);//过滤换行回车后放置新
-                    // Only a completed swap sets the flag, so the restore runs only when the
-                    // clipboard was replaced.
-                    if (stmp.Length > 0) flag = true;
                 }
                 catch (Exception)
                 {
