@@ -67,6 +67,9 @@ namespace Elrivio.Play.ElrivioControl.MyClass
         {
             InitializeComponent();
             this.Loaded += new RoutedEventHandler(WpfVideoControl_Loaded);
+            // The static network event holds the control only while it is loaded; Init attaches it
+            // again when the control is loaded again.
+            this.Unloaded += (sender, e) => NetworkChange.NetworkAvailabilityChanged -= networkchanged;
         }
 
         private void WpfVideoControl_Loaded(object sender, RoutedEventArgs e)
@@ -106,15 +109,20 @@ namespace Elrivio.Play.ElrivioControl.MyClass
             string pid = "";
             string server = "";
             Media.initPlayerInfo(ip, pid, server);
-            // Handlers are attached on each Loaded event. If the control is loaded more than once,
-            // each event fires its handler again for every attach.
+            // Init runs on each Loaded event, so each handler is detached before it is attached and
+            // stays attached once however often the control is loaded.
+            Media.MediaOpened -= Media_MediaOpened;
             Media.MediaOpened += Media_MediaOpened;
+            Media.BufferingEnded -= Media_BufferingEnded;
             Media.BufferingEnded += Media_BufferingEnded;
+            Media.MediaEnded -= Media_MediaEnded;
             Media.MediaEnded += Media_MediaEnded;
+            Media.MediaFailed -= Media_MediaFailed;
             Media.MediaFailed += Media_MediaFailed;
+            Media.SeekingEnded -= Media_SeekingEnded;
             Media.SeekingEnded += Media_SeekingEnded;
-            // This is a static event, so the control stays referenced by it while the application
-            // runs.
+            // This is a static event; the Unloaded handler detaches it.
+            NetworkChange.NetworkAvailabilityChanged -= networkchanged;
             NetworkChange.NetworkAvailabilityChanged += networkchanged;
         }
         /// <summary>
@@ -244,12 +252,13 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                             {
                                 if (Media.MediaState == MediaState.Pause)
                                 {
-                                    // Whole seconds from the last end position, ignoring
-                                    // milliseconds. Example: 0:01:05.700 gives 65, and the seek
-                                    // below goes to 64 s, one second before that point.
+                                    // Whole seconds from the last end position of this video (its
+                                    // start position until one is set), ignoring milliseconds.
+                                    // Example: 0:01:05.700 gives 65, and the seek below goes to
+                                    // 64 s, one second before that point, but never before 0 s.
                                     int secnum = currentPosition.Hours * 60 * 60 + currentPosition.Minutes * 60 + currentPosition.Seconds;
 
-                                    TimeSpan ts = new TimeSpan(0, 0, secnum - 1);
+                                    TimeSpan ts = new TimeSpan(0, 0, Math.Max(secnum - 1, 0));
                                     SetPosition(ts);
                                 }
                             }
@@ -329,8 +338,8 @@ namespace Elrivio.Play.ElrivioControl.MyClass
             {
                 // The work runs on a task but immediately marshals everything back to the UI
                 // thread, so the SDK call and UI updates happen on the dispatcher thread.
-                // LoadVideo returns before the video is requested, and errors inside the task are
-                // not caught by the try below.
+                // LoadVideo returns before the video is requested, so errors inside the task are
+                // not caught by the try below; the continuation after the task logs them.
                 Task task = new Task(() =>
                 {
                     this.Dispatcher.Invoke(() =>
@@ -346,6 +355,7 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                        this.startPosition = startPosition;
                        this.videoFilePath = videoFilePath;
                        this.speedRatio = speedRatio;
+                       currentPosition = TimeSpan.FromSeconds(Math.Max(startPosition, 0));
                        VideLoadin.Visibility = Visibility.Visible;
 
                        if (!String.IsNullOrEmpty(videoFilePath))
@@ -395,6 +405,7 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                        }
                    });
                 });
+                task.ContinueWith(t => logger.Error(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
                 task.Start();               
             }
             catch (Exception ex)

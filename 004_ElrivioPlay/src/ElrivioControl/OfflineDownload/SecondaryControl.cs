@@ -64,6 +64,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         //年份
         public string YearTh { get; set; }
         private ILog logger = LogManager.GetLogger(typeof(SecondaryControl));
+        // One tooltip serves every header button, so hovering creates no new window.
+        private ToolTip tip = new ToolTip();
         private System.ComponentModel.IContainer components = null;
 
         public SecondaryControl()
@@ -217,7 +219,6 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             try
             {
                 System.Windows.Forms.Button selectedItem = sender as System.Windows.Forms.Button;
-                ToolTip tip = new ToolTip();
                 tip.ShowAlways = true;
                 // The tooltip text is "全部" plus the button's Tag, so every button wired to this
                 // handler needs a Tag.
@@ -291,6 +292,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             }
             catch (Exception ex)
             {
+                Gload.DownLoadManage.IsSuspendXml = true;
                 logger.Error(ex);
             }
         }
@@ -303,8 +305,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         {
             try
             {
-                // Subscribing in Load means ClerEvent and Dispose are the only places where
-                // chapter events are released.
+                // Subscribed once in Load; going back to the course list discards this page and
+                // releases it.
                 Gload.OnDownloadCompletedEvent += Gload_OnDownloadCompletedEvent;
                 // Both header buttons are sized from the download-more image, so they match each
                 // other.
@@ -346,7 +348,8 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             {
                 // Rebuilds the chapter list from ListChapter. It runs on every load and again
                 // after more lessons are downloaded, so every height change must be undone before
-                // it is applied again.
+                // it is applied again. The old chapter controls are disposed, not only removed.
+                panelContainer.Controls.Cast<Control>().ToList().ForEach(x => x.Dispose());
                 panelContainer.Controls.Clear();
                 // Removes the old container height before resetting it, so panelSecondary goes
                 // back to the header height alone. For example, a 55 header plus a 4 container
@@ -507,8 +510,10 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         {
             try
             {
-                // Chapter events are cleared before the course list replaces this control.
+                // Chapter events and the completed-download event are cleared before the course
+                // list replaces this control.
                 ClerEvent();//清除事件
+                Gload.OnDownloadCompletedEvent -= Gload_OnDownloadCompletedEvent;
                 OfflineCourseControl offlineCourse = new OfflineCourseControl();
                 offlineCourse.Name = "OfflineCourseControl";
                 Gload.UserControlJumpHandle(offlineCourse);
@@ -612,7 +617,6 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             try
             {
                 System.Windows.Forms.Button selectedItem = sender as System.Windows.Forms.Button;
-                ToolTip tip = new ToolTip();
                 tip.ShowAlways = true;
                 // The button's Tag supplies the action name, so each header button must carry one.
                 tip.SetToolTip(selectedItem, "全部" + selectedItem.Tag.ToString());
@@ -637,6 +641,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             // ClerEvent runs whether or not disposing is true, so chapter events are released even
             // when components is null.
             ClerEvent();//清除事件
+            if (disposing) tip.Dispose();
             base.Dispose(disposing);
         }
         #endregion
