@@ -70,7 +70,7 @@ namespace PolyvLocal
                     using (error)
                     {
                         if (error.StatusCode == HttpStatusCode.NotFound) return -4;
-                        if ((int)error.StatusCode == 416 && received > 0) // already complete on disk
+                        if (error.StatusCode == HttpStatusCode.RequestedRangeNotSatisfiable && received > 0) // already complete on disk
                         {
                             OnCurrentBitRate?.Invoke(videoId, bitRate, bitRate);
                             OnDownloadProgress?.Invoke(videoId, received, received);
