@@ -87,8 +87,8 @@ namespace Elrivio.Play
                 // Versions compare numerically by component, so 1.10.0 is newer than 1.9.0. A
                 // malformed string throws.
                 Version local = new Version(config.Lastver);
-                Version s = new Version(remote.LastVer);
-                if (s > local)
+                Version latest = new Version(remote.LastVer);
+                if (latest > local)
                 {
                     return true;
                 }

@@ -161,20 +161,20 @@ namespace Elrivio.Play
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            string stmp = "";
-            bool flag = false;
+            string clipboardText = "";
+            bool restoreClipboard = false;
 
             if (!AllowReturn && m.Msg == WM_PASTE && Clipboard.ContainsText())
             {
                 try
                 {
-                    stmp = Clipboard.GetText();
+                    clipboardText = Clipboard.GetText();
                     // The flag is set once the original is read, so it is put back even when a
                     // later call of the swap fails.
-                    if (stmp.Length > 0) flag = true;
+                    if (clipboardText.Length > 0) restoreClipboard = true;
                     Clipboard.Clear();
-                    string stmp2 = stmp.Replace(Char.ConvertFromUtf32(13), "").Replace(Char.ConvertFromUtf32(10), "");
-                    Clipboard.SetText(stmp2);//过滤换行回车后放置新
+                    string singleLineText = clipboardText.Replace(Char.ConvertFromUtf32(13), "").Replace(Char.ConvertFromUtf32(10), "");
+                    Clipboard.SetText(singleLineText);//过滤换行回车后放置新
                 }
                 catch (Exception)
                 {
@@ -184,11 +184,11 @@ namespace Elrivio.Play
             base.WndProc(ref m);
             try
             {
-                if (flag)
+                if (restoreClipboard)
                 {
-                    flag = false;
-                    Clipboard.SetText(stmp);
-                    stmp = "";
+                    restoreClipboard = false;
+                    Clipboard.SetText(clipboardText);
+                    clipboardText = "";
                 }
             }
             catch (Exception)
