@@ -31,7 +31,7 @@ namespace Elrivio.Play
 
             lblwaterText.AutoSize = true;
             lblwaterText.Font = new System.Drawing.Font("微软雅黑", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(134)));
-            lblwaterText.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(136)))), ((int)(((byte)(136)))), ((int)(((byte)(136)))));
+            lblwaterText.ForeColor = System.Drawing.Color.FromArgb(136, 136, 136);
             lblwaterText.Name = "lblwaterText";
             this.Controls.Add(lblwaterText);
         }
