@@ -79,7 +79,7 @@ namespace Elrivio.Play
         {
             // Returns true only when the remote version is strictly newer than the one in
             // AutoUpdater.config. No remote answer gives false.
-            Elrivio.AutoUpdater.AutoUpdateHelper.Config config = Elrivio.AutoUpdater.AutoUpdateHelper.Config.LoadConfig(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AutoUpdater.config"));
+            Elrivio.AutoUpdater.AutoUpdateHelper.Config config = Elrivio.AutoUpdater.AutoUpdateHelper.Config.LoadConfig(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Elrivio.AutoUpdater.AutoUpdateHelper.Config.FileName));
             Elrivio.AutoUpdater.AutoUpdateHelper.IAutoUpdater autoUpdate = new Elrivio.AutoUpdater.AutoUpdateHelper.AutoUpdater();
             Elrivio.AutoUpdater.AutoUpdateHelper.RemoteFile remote = autoUpdate.GetLatestEdition();
             if (remote != null)

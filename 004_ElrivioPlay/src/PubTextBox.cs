@@ -209,7 +209,7 @@ namespace Elrivio.Play
             {
                 Rectangle rect;
                 rect = new Rectangle();
-                SendMessage(Handle, EM_GETRECT, (IntPtr)0, ref rect);
+                SendMessage(Handle, EM_GETRECT, IntPtr.Zero, ref rect);
 
                 rect.Y = TextPadding.Top;
                 rect.X = TextPadding.Left;
