@@ -79,7 +79,7 @@ namespace Elrivio.Play
         {
             // Returns true only when the remote version is strictly newer than the one in
             // AutoUpdater.config. No remote answer gives false.
-            Elrivio.AutoUpdater.AutoUpdateHelper.Config config = Elrivio.AutoUpdater.AutoUpdateHelper.Config.LoadConfig(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AutoUpdater.config"));
+            Elrivio.AutoUpdater.AutoUpdateHelper.Config config = Elrivio.AutoUpdater.AutoUpdateHelper.Config.LoadConfig(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Elrivio.AutoUpdater.AutoUpdateHelper.Config.FileName));
             Elrivio.AutoUpdater.AutoUpdateHelper.IAutoUpdater autoUpdate = new Elrivio.AutoUpdater.AutoUpdateHelper.AutoUpdater();
             Elrivio.AutoUpdater.AutoUpdateHelper.RemoteFile remote = autoUpdate.GetLatestEdition();
             if (remote != null)
@@ -87,8 +87,8 @@ namespace Elrivio.Play
                 // Versions compare numerically by component, so 1.10.0 is newer than 1.9.0. A
                 // malformed string throws.
                 Version local = new Version(config.Lastver);
-                Version s = new Version(remote.LastVer);
-                if (s > local)
+                Version latest = new Version(remote.LastVer);
+                if (latest > local)
                 {
                     return true;
                 }
