@@ -22,9 +22,9 @@ namespace Elrivio.AutoUpdater
             {
                 // GetProcessesByName matches the bare process name without ".exe", and only the
                 // first match is killed.
-                Process[] temp = Process.GetProcessesByName(proName[0]);
-                if (temp.Length > 0)
-                    temp[0].Kill();
+                Process[] processes = Process.GetProcessesByName(proName[0]);
+                if (processes.Length > 0)
+                    processes[0].Kill();
             }
             IAutoUpdater updater = new AutoUpdateHelper.AutoUpdater();
             string baseUrl = string.Empty;

@@ -82,11 +82,11 @@ namespace Elrivio.Comm
             try
             {
                 string videoFolderPath = videFilePath.Replace(@"\", "/") + "/";
-                var flage = DownLoadVideo.downloadVideo(videoId, bitRate, videoFolderPath);
+                var downLoadStatus = DownLoadVideo.downloadVideo(videoId, bitRate, videoFolderPath);
 
                 if (!DownLoadVideo.isDelete)
                 {
-                    if (flage == 0) //m3u8+ts,可以单独删除一个视频文件，也可以使用deleteVideo方法删除整个视频文件，m3u8中的视频地址会根据参数updateM3U8自动更新
+                    if (downLoadStatus == 0) //m3u8+ts,可以单独删除一个视频文件，也可以使用deleteVideo方法删除整个视频文件，m3u8中的视频地址会根据参数updateM3U8自动更新
                     {
                         OnDownloadCompleted(videoId, "TS", true);
                     }

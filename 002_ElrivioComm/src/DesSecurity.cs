@@ -26,9 +26,9 @@ namespace Elrivio.Comm
             cs.Write(inputByteArray, 0, inputByteArray.Length);
             cs.FlushFinalBlock();
             StringBuilder builder = new StringBuilder();
-            foreach (byte num in m.ToArray())
+            foreach (byte b in m.ToArray())
             {
-                builder.AppendFormat("{0:X2}", num);
+                builder.AppendFormat("{0:X2}", b);
             }
             builder.ToString();
             return builder.ToString();
