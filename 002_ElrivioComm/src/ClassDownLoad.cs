@@ -54,8 +54,7 @@ namespace Elrivio.Comm
                 DownLoadVideo.OnDeleteInfo -= new DownLoadVideo.OnDeleteInfoHandler(DownLoadVideo_OnDeleteInfo);
                 DownLoadVideo.OnDeleteInfo += new DownLoadVideo.OnDeleteInfoHandler(DownLoadVideo_OnDeleteInfo);
 
-                var flage = DownLoadVideo.deleteVideo(videoId, bitRate, videoFilePath);
-                return flage;
+                return DownLoadVideo.deleteVideo(videoId, bitRate, videoFilePath);
             }
             catch (Exception ex)
             {

@@ -11,16 +11,14 @@ namespace Elrivio.Comm
 
         public static List<T> DeserializeJsonToList(string json)
         {
-            var list = JsonConvert.DeserializeObject<List<T>>(json);
-            return list;
+            return JsonConvert.DeserializeObject<List<T>>(json);
         }
 
         public static T DeserializeJsonToObject(string json)
         {
             try
             {
-                var obj = JsonConvert.DeserializeObject<T>(json);
-                return obj;
+                return JsonConvert.DeserializeObject<T>(json);
             }
             catch (Exception ex)
             {
@@ -36,8 +34,7 @@ namespace Elrivio.Comm
         /// <returns></returns>
         public static string SerializerObjectToJson(object entity)
         {
-            var str = JsonConvert.SerializeObject(entity);
-            return str;
+            return JsonConvert.SerializeObject(entity);
         }
     }
 }
