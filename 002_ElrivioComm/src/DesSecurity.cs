@@ -30,7 +30,6 @@ namespace Elrivio.Comm
             {
                 builder.AppendFormat("{0:X2}", b);
             }
-            builder.ToString();
             return builder.ToString();
         }
 
@@ -59,7 +58,6 @@ namespace Elrivio.Comm
                 CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(), CryptoStreamMode.Write);
                 cs.Write(inputByteArray, 0, inputByteArray.Length);
                 cs.FlushFinalBlock();
-                StringBuilder ret = new StringBuilder();
                 return System.Text.Encoding.Default.GetString(ms.ToArray());
             }
             catch (Exception ex)
