@@ -26,11 +26,10 @@ namespace Elrivio.Comm
             cs.Write(inputByteArray, 0, inputByteArray.Length);
             cs.FlushFinalBlock();
             StringBuilder builder = new StringBuilder();
-            foreach (byte num in m.ToArray())
+            foreach (byte b in m.ToArray())
             {
-                builder.AppendFormat("{0:X2}", num);
+                builder.AppendFormat("{0:X2}", b);
             }
-            builder.ToString();
             return builder.ToString();
         }
 
@@ -59,7 +58,6 @@ namespace Elrivio.Comm
                 CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(), CryptoStreamMode.Write);
                 cs.Write(inputByteArray, 0, inputByteArray.Length);
                 cs.FlushFinalBlock();
-                StringBuilder ret = new StringBuilder();
                 return System.Text.Encoding.Default.GetString(ms.ToArray());
             }
             catch (Exception ex)
