@@ -11,7 +11,7 @@ namespace Elrivio.Service.API.Impl
     [Export(typeof(ILoginApiService))]
    public class LoginApiService:BaseApi,IDependency,ILoginApiService
    {
-        log4net.ILog logger = (log4net.ILog)log4net.LogManager.GetLogger(typeof(Elrivio.Service.API.Impl.LoginApiService));
+        log4net.ILog logger = log4net.LogManager.GetLogger(typeof(Elrivio.Service.API.Impl.LoginApiService));
         public User Login(string userName, string pwd, ref string loginError, string code = "", int loginnum = 1, string cookie = "")
         {
             try
@@ -22,10 +22,10 @@ namespace Elrivio.Service.API.Impl
                 {
                     try
                     {
-                        ApiResponse<object> resp = (ApiResponse<object>)JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(response.responseJosn);
+                        ApiResponse<object> resp = JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(response.responseJosn);
                         if (resp.s == "10006")
                         {
-                            User user = (User)JsonSerializer<User>.DeserializeJsonToObject(resp.list.ToString());
+                            User user = JsonSerializer<User>.DeserializeJsonToObject(resp.list.ToString());
                             user.Pwd = Md5.Encrypt(user.UserId + pwd);
                             if (response.Cookie != null && response.Cookie.Count > 0 && response.Cookie.ContainsKey("Auth"))
                             {

@@ -65,7 +65,7 @@ namespace Elrivio.Service.API.Impl
                                 {
                                     try
                                     {
-                                        ApiResponse<object> resp = (ApiResponse<object>)JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(response.responseJosn);
+                                        ApiResponse<object> resp = JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(response.responseJosn);
                                         logger.Info(resp.s);
                                         if (resp.s == "10006")
                                         {
@@ -135,7 +135,7 @@ namespace Elrivio.Service.API.Impl
                             {
                                 try
                                 {
-                                    ApiResponse<object> resp = (ApiResponse<object>)JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(response.responseJosn);
+                                    ApiResponse<object> resp = JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(response.responseJosn);
                                     logger.Info("同步状态：" + resp.msg);
                                     if (resp.s == "10006")
                                     {
@@ -284,7 +284,7 @@ namespace Elrivio.Service.API.Impl
                             {
                                 try
                                 {
-                                    ApiResponse<object> resp = (ApiResponse<object>)JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(response.responseJosn);
+                                    ApiResponse<object> resp = JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(response.responseJosn);
                                     logger.Info("状态：" + resp.msg);
                                     if (resp.s == "10006")
                                     {

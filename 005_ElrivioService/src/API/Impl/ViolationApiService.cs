@@ -27,7 +27,7 @@ namespace Elrivio.Service.API.Impl
                     {
                         try
                         {
-                            ApiResponse<List<BlackList>> resp = (ApiResponse<List<BlackList>>)JsonSerializer<ApiResponse<List<BlackList>>>.DeserializeJsonToObject(response.responseJosn);
+                            ApiResponse<List<BlackList>> resp = JsonSerializer<ApiResponse<List<BlackList>>>.DeserializeJsonToObject(response.responseJosn);
                             if (resp.s == "10006" && resp.list.Count > 0)
                             {
                                 Task.Run(() =>
@@ -86,7 +86,7 @@ namespace Elrivio.Service.API.Impl
                         {
                             try
                             {
-                                ApiResponse<List<ViolationUser>> resp = (ApiResponse<List<ViolationUser>>)JsonSerializer<ApiResponse<List<ViolationUser>>>.DeserializeJsonToObject(response.responseJosn);
+                                ApiResponse<List<ViolationUser>> resp = JsonSerializer<ApiResponse<List<ViolationUser>>>.DeserializeJsonToObject(response.responseJosn);
                                 logger.Info("上传违规信息结果:" + resp.msg + "*********" + resp.s??"");
                                 if (resp.s == "10006")
                                 {
