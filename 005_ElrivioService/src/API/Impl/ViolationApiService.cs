@@ -21,8 +21,7 @@ namespace Elrivio.Service.API.Impl
                 if (CommFunction.IsNetworkAvailable(""))
                 {
                     Elrivio.SQLite.DapperContext _dapperContext = SQLite.DapperContext.GetInstance();
-                    HttpResponse response = null;
-                    response = HttpWebHelper.HttpGet(GetApiAddress("GetBlackList"));
+                    HttpResponse response = HttpWebHelper.HttpGet(GetApiAddress("GetBlackList"));
                     if (response != null)
                     {
                         try

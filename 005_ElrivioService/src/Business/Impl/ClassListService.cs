@@ -87,8 +87,7 @@ namespace Elrivio.Service.Business.Impl
             {
                 DapperContext ctx = DapperContext.GetInstance();
                 string sql = "select * from ClassInfo where MyClassId='" + SqlValue.Escape(myclassId) + "' ";
-                var model = ctx.GetFirst<ClassInfo>(sql);
-                return model;
+                return ctx.GetFirst<ClassInfo>(sql);
             }
             catch (Exception ex)
             {
@@ -106,8 +105,7 @@ namespace Elrivio.Service.Business.Impl
             {
                 DapperContext ctx = DapperContext.GetInstance();
                 string sql = "select * from ClassInfo where MyClassId='" + SqlValue.Escape(myclassId) + "' and UserId='" + SqlValue.Escape(userId) + "'";
-                var model = ctx.GetFirst<ClassInfo>(sql);
-                return model;
+                return ctx.GetFirst<ClassInfo>(sql);
             }
             catch (Exception ex)
             {

@@ -65,8 +65,7 @@ namespace Elrivio.Service.Business.Impl
             {
                 DapperContext ctx = DapperContext.GetInstance();
                 string sql = "select * from User where UserName='" + SqlValue.Escape(userName) + "' or Mobile='" + SqlValue.Escape(userName) + "' or Email='" + SqlValue.Escape(userName) + "' ";
-                var user = ctx.GetFirst<User>(sql);
-                return user;
+                return ctx.GetFirst<User>(sql);
             }
             catch (Exception ex)
             {
@@ -103,8 +102,7 @@ namespace Elrivio.Service.Business.Impl
             {
                 DapperContext ctx = DapperContext.GetInstance();
                 string sql = "select * from LoginAuto";
-                var model = ctx.GetFirst<LoginAuto>(sql);
-                return model;
+                return ctx.GetFirst<LoginAuto>(sql);
             }
             catch (Exception ex)
             {

@@ -28,8 +28,7 @@ namespace Elrivio.Service.Business.Impl
         {
             try
             {
-                List<ScomtentClassInfo> dataList;
-                dataList = LoadHostClasScomtent(userInfo.UserId, classid);
+                List<ScomtentClassInfo> dataList = LoadHostClasScomtent(userInfo.UserId, classid);
                 bool isNetwork = CommFunction.IsNetworkAvailable("");
                 if (dataList.Count > 0)
                 {
