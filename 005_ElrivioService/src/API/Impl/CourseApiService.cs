@@ -142,7 +142,6 @@ namespace Elrivio.Service.API.Impl
                 Dictionary<string, string> headerDic = new Dictionary<string, string>();
                 headerDic.Add("Auth", userInfo.Auth);
                 resultObj = HttpWebHelper.HttpGet(address, headerDic);
-                var msg = string.Empty;
                 if (resultObj != null)
                 {
                     var jresult = JsonSerializer<ApiResponse<object>>.DeserializeJsonToObject(resultObj.responseJosn);
@@ -221,7 +220,6 @@ namespace Elrivio.Service.API.Impl
                 Dictionary<string, string> headerDic = new Dictionary<string, string>();
                 headerDic.Add("Auth", userInfo.Auth);
                 resultObj = HttpWebHelper.HttpGet(address, headerDic);
-                var result = string.Empty;
                 if (resultObj != null)
                 {
                     var classResult = JsonSerializer<ApiResponse<ClassDetailList>>.DeserializeJsonToObject(resultObj.responseJosn);
@@ -623,7 +621,6 @@ namespace Elrivio.Service.API.Impl
                 resultObj = HttpWebHelper.HttpGet(address, headerDic);
                 if (resultObj != null)
                 {
-                    var msg = resultObj.responseJosn;
                     var json = JsonSerializer<ApiResponse<UserProtoco>>.DeserializeJsonToObject(resultObj.responseJosn);
                     if (json.s == "10006")
                     {

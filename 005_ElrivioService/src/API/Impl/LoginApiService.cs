@@ -16,7 +16,6 @@ namespace Elrivio.Service.API.Impl
         {
             try
             {
-                string strHtml = string.Empty;
                 HttpResponse response = LoginPost(userName, pwd, code, loginnum, cookie);
                 if (response != null && !string.IsNullOrEmpty(response.responseJosn))
                 {
