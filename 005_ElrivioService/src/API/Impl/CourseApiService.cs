@@ -404,7 +404,7 @@ namespace Elrivio.Service.API.Impl
             }
         }
 
-        private void SaveTeacherEdition(string classid, TeacherEdition teacherEdition)
+        private void SaveTeacherEdition(string userId, TeacherEdition teacherEdition)
         {
             var context = DapperContext.GetInstance();
             try

@@ -111,17 +111,17 @@ namespace Elrivio.Service.API.Impl
                     if (user != null)
                     {
                         sql = "select * from VideoPlayRecord  where userid='" + SqlText(user.UserId) + "' and IsSynchro='0' order by playDate desc";
-                        var videoPlayRecords = _dapperContext.GetFirst<VideoPlayRecord>(sql);
-                        if (videoPlayRecords != null)
+                        var videoPlayRecord = _dapperContext.GetFirst<VideoPlayRecord>(sql);
+                        if (videoPlayRecord != null)
                         {
-                            logger.Info("同步最新播放记录 MyclassId:" + videoPlayRecords.MyClassId + " 用户ID：" + user.UserId ?? "");
+                            logger.Info("同步最新播放记录 MyclassId:" + videoPlayRecord.MyClassId + " 用户ID：" + user.UserId ?? "");
 
-                            double PlayTime = Convert.ToDouble(videoPlayRecords.Position);
+                            double PlayTime = Convert.ToDouble(videoPlayRecord.Position);
 
-                            var tmpVideTime = videoPlayRecords.PlayDate - videoPlayRecords.StartPlayTime;
+                            var tmpVideTime = videoPlayRecord.PlayDate - videoPlayRecord.StartPlayTime;
                             int VideoTime = (int)tmpVideTime.TotalSeconds;
 
-                            string logs = "[{\"DcourseId\":\"" + videoPlayRecords.DCourseId + "\",\"StudyTime\":\"" + videoPlayRecords.StartPlayTime + "\",\"time\":\"" + PlayTime + "\",\"videoTime\":\"" + VideoTime + "\"}]";
+                            string logs = "[{\"DcourseId\":\"" + videoPlayRecord.DCourseId + "\",\"StudyTime\":\"" + videoPlayRecord.StartPlayTime + "\",\"time\":\"" + PlayTime + "\",\"videoTime\":\"" + VideoTime + "\"}]";
                             string httpUri = GetApiAddress("synsytudytime");
                             Dictionary<string, string> cookie_dic = new Dictionary<string, string>();
                             cookie_dic.Add("Auth", user.Auth);
@@ -139,7 +139,7 @@ namespace Elrivio.Service.API.Impl
                                     logger.Info("同步状态：" + resp.msg);
                                     if (resp.s == "10006")
                                     {
-                                        string updatesql = "update VideoPlayRecord set IsSynchro=1 where id =" + videoPlayRecords.Id ?? "";
+                                        string updatesql = "update VideoPlayRecord set IsSynchro=1 where id =" + videoPlayRecord.Id ?? "";
                                         _dapperContext.ExecuteNonQuery(updatesql);
                                         bl = true;
                                     }

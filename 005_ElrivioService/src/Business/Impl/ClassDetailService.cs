@@ -28,8 +28,8 @@ namespace Elrivio.Service.Business.Impl
         {
             try
             {
-                string _id = myclassid != "0" ? myclassid : id;
-                ClassDetailList model = LoadHostClassDetailList(userInfo.UserId, _id, teacherid);
+                string classId = myclassid != "0" ? myclassid : id;
+                ClassDetailList model = LoadHostClassDetailList(userInfo.UserId, classId, teacherid);
                 if (model == null)
                 {
                     if (!CommFunction.IsNetworkAvailable(""))

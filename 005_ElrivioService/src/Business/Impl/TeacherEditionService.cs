@@ -23,16 +23,16 @@ namespace Elrivio.Service.Business.Impl
         {
             try
             {
-                TeacherEdition dataList = LoadHostTeacherEdition(classid);
-                if (dataList == null)
+                TeacherEdition teacherEdition = LoadHostTeacherEdition(classid);
+                if (teacherEdition == null)
                 {
                     if (!CommFunction.IsNetworkAvailable(""))
                     {
                         return null;
                     }
-                    dataList = CourseApiService.GetTeacherEdition(userInfo, classid);
+                    teacherEdition = CourseApiService.GetTeacherEdition(userInfo, classid);
                 }
-                return dataList;
+                return teacherEdition;
             }
             catch (Exception ex)
             {
