@@ -78,22 +78,22 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                         Gload.videoFrom.CloseVideoFrom();
                     }
                     Gload.main.SetMainVisible(false);
-                    VideoFrom from2 = new VideoFrom();
-                    from2.Year = this.Year;
-                    from2.EndTime = this.EndTime;
-                    from2.JointIndex = this.JointIndex;
-                    from2.BitRate = Gload.GetVideoDefinition();
-                    from2.ChapterIndex = this.ChapterIndex;
-                    from2.ClassDetailList = this.ClassDetailList;
-                    from2.ClassDetail = this.ClassDetail;
-                    from2.Show();
+                    VideoFrom videoFrom = new VideoFrom();
+                    videoFrom.Year = this.Year;
+                    videoFrom.EndTime = this.EndTime;
+                    videoFrom.JointIndex = this.JointIndex;
+                    videoFrom.BitRate = Gload.GetVideoDefinition();
+                    videoFrom.ChapterIndex = this.ChapterIndex;
+                    videoFrom.ClassDetailList = this.ClassDetailList;
+                    videoFrom.ClassDetail = this.ClassDetail;
+                    videoFrom.Show();
                 }
                 else
                 {
-                    MessageBoxFrom from3 = new MessageBoxFrom();
-                    from3.FatherFrom = Gload.main;
-                    from3.Msg = "暂时不存该教程视频";
-                    from3.ShowDialog(Gload.main);
+                    MessageBoxFrom from = new MessageBoxFrom();
+                    from.FatherFrom = Gload.main;
+                    from.Msg = "暂时不存该教程视频";
+                    from.ShowDialog(Gload.main);
                 }
             }
             catch (Exception exception)
@@ -340,9 +340,9 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                     // only logged. A null or empty dictionary hides the downloaded marker.
                     if ((this.DownloadJoin != null) && (this.DownloadJoin.Count > 0))
                     {
-                        int num2 = 0;
+                        int bitRate = 0;
                         string filePath = string.Empty;
-                        bool flag = Gload.DownLoadManage.IsVideoExistence(this.ClassDetail.outerVideoId, this.DownloadJoin["VideoFilePath"], ref num2, ref filePath);
+                        bool flag = Gload.DownLoadManage.IsVideoExistence(this.ClassDetail.outerVideoId, this.DownloadJoin["VideoFilePath"], ref bitRate, ref filePath);
                         this.btnTips.Visible = flag;
                     }
                     else
@@ -364,9 +364,9 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                 // ChapterIndex and JointIndex are 1-based, and 0 is treated as 1. For example,
                 // ChapterIndex 3 and JointIndex 1 read myClassChapter[2].myClassDetail[0]. This
                 // throws if ClassDetailList is null or either index is past the end.
-                int index = (this.ChapterIndex == 0) ? 0 : (this.ChapterIndex - 1);
-                int num2 = (this.JointIndex == 0) ? 0 : (this.JointIndex - 1);
-                return this.ClassDetailList.myClassChapter[index].myClassDetail[num2];
+                int chapterIndex = (this.ChapterIndex == 0) ? 0 : (this.ChapterIndex - 1);
+                int jointIndex = (this.JointIndex == 0) ? 0 : (this.JointIndex - 1);
+                return this.ClassDetailList.myClassChapter[chapterIndex].myClassDetail[jointIndex];
             }
         }
 
