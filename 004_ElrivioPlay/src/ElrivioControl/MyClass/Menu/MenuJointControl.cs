@@ -65,9 +65,9 @@ namespace Elrivio.Play.ElrivioControl.MyClass.Menu
                 //没有连接网络
                 if (!CommFunction.IsNetworkAvailable(ConfigurationManager.AppSettings["ApiAddress"]))
                 {
-                    string setDownloadPath = string.Empty;
-                    int downLoadProgress = 1;
-                    if (Gload.DownLoadManage.IsVideoExistence(VideoDownload["outerVideoId"], VideoDownload["VideoFilePath"], ref downLoadProgress, ref setDownloadPath))
+                    string directoryName = string.Empty;
+                    int bitRate = 1;
+                    if (Gload.DownLoadManage.IsVideoExistence(VideoDownload["outerVideoId"], VideoDownload["VideoFilePath"], ref bitRate, ref directoryName))
                     {
                         SetDetailName(ClassDetail.name);
                         // Width of the fixed panels plus the label after SetDetailName, which may
