@@ -366,7 +366,7 @@ namespace Elrivio.Play.ElrivioControl.MyClass.Menu
         /// <summary>
         /// 开始播放
         /// </summary>
-        public void BeforeVideo(int isPlayVideo)
+        public void BeforeVideo(int playVideo)
         {
             try
             {
@@ -376,12 +376,12 @@ namespace Elrivio.Play.ElrivioControl.MyClass.Menu
                 {
                     LoadMenuJoint();
                 }
-                // isPlayVideo is the 1-based JointIndex of the current lesson, and Controls[i]
-                // holds JointIndex i+1, so the previous lesson is at isPlayVideo-2. Playing lesson
+                // playVideo is the 1-based JointIndex of the current lesson, and Controls[i]
+                // holds JointIndex i+1, so the previous lesson is at playVideo-2. Playing lesson
                 // 3 selects Controls[1]; lesson 1 has no previous, so nothing plays.
-                if (panelCourseJoin.Controls.Count > isPlayVideo - 2 && isPlayVideo - 2 >= 0)
+                if (panelCourseJoin.Controls.Count > playVideo - 2 && playVideo - 2 >= 0)
                 {
-                    var menuJoinOntrol = panelCourseJoin.Controls[isPlayVideo - 2] as MenuJointControl;
+                    var menuJoinOntrol = panelCourseJoin.Controls[playVideo - 2] as MenuJointControl;
                     menuJoinOntrol.Play();
                 }
             }
