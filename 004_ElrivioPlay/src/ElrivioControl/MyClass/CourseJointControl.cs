@@ -342,8 +342,7 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                     {
                         int bitRate = 0;
                         string filePath = string.Empty;
-                        bool flag = Gload.DownLoadManage.IsVideoExistence(this.ClassDetail.outerVideoId, this.DownloadJoin["VideoFilePath"], ref bitRate, ref filePath);
-                        this.btnTips.Visible = flag;
+                        this.btnTips.Visible = Gload.DownLoadManage.IsVideoExistence(this.ClassDetail.outerVideoId, this.DownloadJoin["VideoFilePath"], ref bitRate, ref filePath);
                     }
                     else
                     {

@@ -759,8 +759,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                     // event that is already in flight can redraw the row.
                     IsDelete = true;
                     ClerEvent();
-                    bool delete = Gload.DownLoadManage.DeleteVideo(DownLoadJoint["outerVideoId"], BitRate, DownLoadJoint["VideoFilePath"]);
-                    return delete;
+                    return Gload.DownLoadManage.DeleteVideo(DownLoadJoint["outerVideoId"], BitRate, DownLoadJoint["VideoFilePath"]);
                 }
                 return false;
             }
