@@ -288,7 +288,7 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                     // startPosition is in seconds; one second is 10,000,000 ticks. Example: 12.5
                     // gives 125,000,000 ticks. Zero or negative values leave the position
                     // unchanged.
-                    Media.Position = TimeSpan.FromTicks((long)(10000000 * startPosition));
+                    Media.Position = TimeSpan.FromTicks((long)(TimeSpan.TicksPerSecond * startPosition));
                 }
                 // A non-positive speed leaves the player's current ratio.
                 if (speedRatio > 0)
