@@ -218,7 +218,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         /// <summary>
         /// 时时下载的大小
         /// </summary>
-        private long temp = 0;
+        private long lastReceiveBytes = 0;
         /// <summary>
         /// 已接收长度
         /// </summary>
@@ -258,10 +258,10 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                             this.receiveBytes = receiveBytes;
                             
                             // Speed is the number of bytes received since the previous progress
-                            // callback for this video, in KB. For example, temp = 1,048,576 and
+                            // callback for this video, in KB. For example, lastReceiveBytes = 1,048,576 and
                             // receiveBytes = 3,145,728 gives 2048 KB, which is over 1024, so the
                             // label shows "2.00Mb/s".
-                            double speed = (receiveBytes - temp) / 1024d;
+                            double speed = (receiveBytes - lastReceiveBytes) / 1024d;
                             //获取下载速度
                             if (speed > 1024)
                             {
@@ -274,9 +274,9 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                             //获取文件大小
                             videoSize = totalBytes;
 
-                            // temp must be updated only after the speed is computed, or the next
+                            // lastReceiveBytes must be updated only after the speed is computed, or the next
                             // difference would be measured from the wrong point.
-                            temp = receiveBytes;
+                            lastReceiveBytes = receiveBytes;
                             // A Maximum of 0 is the designer default and also what remains when no
                             // partial size was stored. So this branch runs on the first progress
                             // event that reaches this row, and it sets the bar range and size
