@@ -341,8 +341,8 @@ namespace Elrivio.Play.ElrivioControl.MyClass
                     if ((this.DownloadJoin != null) && (this.DownloadJoin.Count > 0))
                     {
                         int bitRate = 0;
-                        string filePath = string.Empty;
-                        this.btnTips.Visible = Gload.DownLoadManage.IsVideoExistence(this.ClassDetail.outerVideoId, this.DownloadJoin["VideoFilePath"], ref bitRate, ref filePath);
+                        string directoryName = string.Empty;
+                        this.btnTips.Visible = Gload.DownLoadManage.IsVideoExistence(this.ClassDetail.outerVideoId, this.DownloadJoin["VideoFilePath"], ref bitRate, ref directoryName);
                     }
                     else
                     {
