@@ -41,7 +41,7 @@ namespace Elrivio.Play
         /// <summary>
         /// 为 true 时把下载进度写入用户的 VideoDownload XML；界面修改 XML 期间设为 false
         /// </summary>
-        public bool IsSuspendXml { get; set; }
+        public bool CanWriteXml { get; set; }
 
         private Elrivio.VideoDownLoad.ClassDownLoad classDownLoad;
         private List<DownLoadFile> queue = new List<DownLoadFile>();
@@ -53,7 +53,7 @@ namespace Elrivio.Play
 
         public DownLoadManager()
         {
-            IsSuspendXml = true;
+            CanWriteXml = true;
             classDownLoad = Elrivio.VideoDownLoad.ClassDownLoad.CreateInstance(Gload.VideoUserId, Gload.VideoSecretkey, Gload.VideoReadToken);
             classDownLoad.OnDownloadProgress += ClassDownLoad_OnDownloadProgress;
             classDownLoad.OnDownloadCompleted += ClassDownLoad_OnDownloadCompleted;
@@ -291,7 +291,7 @@ namespace Elrivio.Play
                     return;
                 }
                 // 界面修改 XML 期间不写，等改完再写，下载状态不丢
-                while (!IsSuspendXml)
+                while (!CanWriteXml)
                 {
                     Thread.Sleep(50);
                 }

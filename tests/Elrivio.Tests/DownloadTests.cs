@@ -135,13 +135,13 @@ namespace Elrivio.Tests
             var xml = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
             xml.InsertNode("Item", true, "VideoDownload", new Hashtable { { "ID", "1" } }, new Dictionary<string, string> { { "outerVideoId", A }, { "videoSize", "" }, { "receiveBytes", "" }, { "IsState", "0" }, { "CompletionTime", "" } });
             // the page starts editing the XML as the last bytes arrive
-            manager.OnDownloadProgress += (id, received, total) => { if (received == total) manager.IsSuspendXml = false; };
+            manager.OnDownloadProgress += (id, received, total) => { if (received == total) manager.CanWriteXml = false; };
             manager.AddDownLoadVideo(Lesson(A), 1, false, folder);
-            for (int i = 0; i < 400 && manager.IsSuspendXml; i++) Thread.Sleep(25);
-            Assert.False(manager.IsSuspendXml);
+            for (int i = 0; i < 400 && manager.CanWriteXml; i++) Thread.Sleep(25);
+            Assert.False(manager.CanWriteXml);
             Thread.Sleep(300);
             Assert.Equal("0", xml.GetNodes("/VideoDownload/Item[@ID='1']")[0]["IsState"]);
-            manager.IsSuspendXml = true;
+            manager.CanWriteXml = true;
             for (int i = 0; i < 200 && !Events().Any(e => e.StartsWith("done " + A)); i++) Thread.Sleep(25);
             var item = xml.GetNodes("/VideoDownload/Item[@ID='1']")[0];
             Assert.Equal(new[] { "205824", "1" }, new[] { item["receiveBytes"], item["IsState"] });
@@ -300,7 +300,7 @@ namespace Elrivio.Tests
             var named = xml.GetNodes("/VideoDownload/Item[@dCourseId='70001']").Single();
             Assert.Equal("1.1 会计的概念与目标", named["name"]);
             Assert.NotEqual("911", named["ID"]);
-            Assert.True(manager.IsSuspendXml);
+            Assert.True(manager.CanWriteXml);
         }
 
         [Fact]

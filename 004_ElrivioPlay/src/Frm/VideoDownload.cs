@@ -91,10 +91,10 @@ namespace Elrivio.Play.Frm
                         rbStandard.Checked = true;
                         break;
                 }
-                Gload.DownLoadManage.IsSuspendXml = false;
+                Gload.DownLoadManage.CanWriteXml = false;
                 var xmlHelper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
                 List<Dictionary<string, string>> nodes = xmlHelper.GetNodes("/VideoDownload/Item[@MyClassId='" + MyClassId + "']") ?? new List<Dictionary<string, string>>();
-                Gload.DownLoadManage.IsSuspendXml = true;
+                Gload.DownLoadManage.CanWriteXml = true;
                 List<string> downloaded = nodes.Where(x => x.ContainsKey("dCourseId")).Select(x => x["dCourseId"]).ToList();
 
                 tvLesson.BeginUpdate();
@@ -223,7 +223,7 @@ namespace Elrivio.Play.Frm
                 int bitRate = rbSuper.Checked ? 3 : rbHigh.Checked ? 2 : 1;
                 string videoPath = GetVideoPath();
                 List<LessonNode> added = new List<LessonNode>();
-                Gload.DownLoadManage.IsSuspendXml = false;
+                Gload.DownLoadManage.CanWriteXml = false;
                 XmlHelper xmlHelper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
                 foreach (LessonNode lesson in lessons)
                 {
@@ -265,7 +265,7 @@ namespace Elrivio.Play.Frm
                         added.Add(lesson);
                     }
                 }
-                Gload.DownLoadManage.IsSuspendXml = true;
+                Gload.DownLoadManage.CanWriteXml = true;
                 foreach (LessonNode lesson in added)
                 {
                     Gload.DownLoadManage.AddDownLoadVideo(lesson.Detail, bitRate, false, videoPath);

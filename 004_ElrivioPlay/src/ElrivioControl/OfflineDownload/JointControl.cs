@@ -443,14 +443,14 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         {
             try
             {
-                // IsSuspendXml is set to false for the duration of the XML edit and back to true
+                // CanWriteXml is set to false for the duration of the XML edit and back to true
                 // afterwards.
-                Gload.DownLoadManage.IsSuspendXml = false;
+                Gload.DownLoadManage.CanWriteXml = false;
                 XmlHelper helper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
                 // The record is removed by its ID attribute. Other records for the same lesson
                 // keep their own IDs.
                 bool delete = helper.DeleteNodes("/VideoDownload/Item[@ID='" + DownLoadJoint["ID"] + "']");
-                Gload.DownLoadManage.IsSuspendXml = true;
+                Gload.DownLoadManage.CanWriteXml = true;
                 return delete;
             }
             catch (Exception ex)
@@ -500,7 +500,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                     // and a new node is inserted under a fresh GUID.
                     if (!DownLoadJoint.ContainsKey("name") && DownLoadJoint.ContainsKey("MyClassId") && DownLoadJoint.ContainsKey("TeacherId"))
                     {
-                        Gload.DownLoadManage.IsSuspendXml = false;
+                        Gload.DownLoadManage.CanWriteXml = false;
                         IClassDetailService serviceClass = IocContainer.GetInstance().Resolve<IClassDetailService>();
                         ClassDetailList MyClassDetailList = serviceClass.GetDetail(Gload.UserInfo, DownLoadJoint["MyClassId"], "0", DownLoadJoint["TeacherId"]);
                         ClassChapter myClassChapter = MyClassDetailList.myClassChapter.FirstOrDefault(x => x.ID == DownLoadJoint["ChapterID"]);
@@ -508,7 +508,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                             .FirstOrDefault(x => x.dCourseId == DownLoadJoint["dCourseId"]);
                         XmlHelper helper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
                         helper.DeleteNodes("VideoDownload/Item[@dCourseId = '" + DownLoadJoint["dCourseId"] + "']");
-                        Gload.DownLoadManage.IsSuspendXml = true;
+                        Gload.DownLoadManage.CanWriteXml = true;
                         string id = Guid.NewGuid().ToString();
                         Hashtable condition = new Hashtable();
                         condition.Add("ID", id);
@@ -682,7 +682,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             {
                 logger.Error(ex);
                 // A rebuild that failed before its XML edit ended leaves the download XML free again.
-                Gload.DownLoadManage.IsSuspendXml = true;
+                Gload.DownLoadManage.CanWriteXml = true;
             }
         }
 
@@ -1005,7 +1005,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                 if (frm.ShowDialog(Gload.main) == DialogResult.OK)
                 {
                     //删除Xml
-                    Gload.DownLoadManage.IsSuspendXml = false;
+                    Gload.DownLoadManage.CanWriteXml = false;
                     //删除xml文件
                     bool delete = DeleteXml();
                     if (delete)
@@ -1031,7 +1031,7 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                     // The data is cleared even if the XML deletion failed. After this, the row no
                     // longer matches any video id in events.
                     DownLoadJoint.Clear();
-                    Gload.DownLoadManage.IsSuspendXml = true;
+                    Gload.DownLoadManage.CanWriteXml = true;
                 }
             }
             catch (Exception ex)

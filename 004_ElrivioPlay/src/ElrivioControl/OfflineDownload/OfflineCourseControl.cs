@@ -44,10 +44,10 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             try
             {
                 panelCourse.Controls.Clear();
-                Gload.DownLoadManage.IsSuspendXml = false;
+                Gload.DownLoadManage.CanWriteXml = false;
                 var xmlHelper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
                 List<Dictionary<string, string>> nodes = xmlHelper.GetNodes("/VideoDownload/Item") ?? new List<Dictionary<string, string>>();
-                Gload.DownLoadManage.IsSuspendXml = true;
+                Gload.DownLoadManage.CanWriteXml = true;
                 List<IGrouping<string, Dictionary<string, string>>> classList = nodes.Where(x => x.ContainsKey("MyClassId")).GroupBy(x => x["MyClassId"]).ToList();
                 lblEmpty.Visible = classList.Count == 0;
                 Int32 height = 0;

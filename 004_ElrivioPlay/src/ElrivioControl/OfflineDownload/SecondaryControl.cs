@@ -269,9 +269,9 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
         {
             try
             {
-                // IsSuspendXml is false while the download XML is being changed and set back to
+                // CanWriteXml is false while the download XML is being changed and set back to
                 // true only after the loop.
-                Gload.DownLoadManage.IsSuspendXml = false;
+                Gload.DownLoadManage.CanWriteXml = false;
                 var xmlHelper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
                 for (Int32 i = 0; i < panelContainer.Controls.Count; i++)
                 {
@@ -288,11 +288,11 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
                 }
                 // Once everything is deleted, the view goes back to the course list.
                 btnGoBack_Click(null, null);
-                Gload.DownLoadManage.IsSuspendXml = true;
+                Gload.DownLoadManage.CanWriteXml = true;
             }
             catch (Exception ex)
             {
-                Gload.DownLoadManage.IsSuspendXml = true;
+                Gload.DownLoadManage.CanWriteXml = true;
                 logger.Error(ex);
             }
         }
@@ -588,12 +588,12 @@ namespace Elrivio.Play.ElrivioControl.OfflineDownload
             if (DialogResult.OK == from.ShowDialog(Gload.main))
             {
                 ClerEvent();//清除事件
-                // IsSuspendXml stays false while the XML is read, as in the delete path.
-                Gload.DownLoadManage.IsSuspendXml = false;
+                // CanWriteXml stays false while the XML is read, as in the delete path.
+                Gload.DownLoadManage.CanWriteXml = false;
                 var xmlHelper = new XmlHelper("VideoDownload", Gload.LoginUserName, "VideoDownload");
                 List<Dictionary<string, string>> nodes = xmlHelper.GetNodes("/VideoDownload/Item[@MyClassId='" + MyClassId + "']");
                 this.ListChapter = nodes;
-                Gload.DownLoadManage.IsSuspendXml = true;
+                Gload.DownLoadManage.CanWriteXml = true;
                 PageLod();//页面
             }
             else
